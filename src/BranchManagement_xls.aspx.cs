@@ -1,0 +1,78 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Text;
+
+namespace 人力资源管理
+{
+    public class BranchManagement_xls : System.Web.UI.Page
+    {
+        public BranchManagement_表 主表 = new BranchManagement_表();
+        public memvar m = new memvar();
+        public struct memvar
+        {
+            public string 部门名称;
+            public string 部门编码;
+            public string 用户名称;
+            public string 用户编码;
+            public string 用户级别;
+            public string 用户说明;
+            public string 年;
+            public string 月;
+            public string 日;
+            public string 当前日期;
+        }
+        public string fileName;
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (Session["login"] == null || Session["login"].ToString() != "true")
+            {
+                Response.Write("<script>top.location.href='../Default.aspx'</script>");
+                Response.End();
+                return;
+            }
+            if (Session["userclass"] == null || Session["userclass"].ToString().Trim() != "超级用户")
+            {
+                Response.Write("<script>alert('缺少访问权限 ！（只有超级用户才能使用此功能）');</script>");
+                Response.Write("<script>history.go(-1);</script>");
+                return;
+            }
+            m.部门名称 = Session["sectionname"].ToString();
+            m.部门编码 = Session["sectionnumb"].ToString();
+            m.用户名称 = Session["username"].ToString();
+            m.用户编码 = Session["usernumb"].ToString();
+            m.用户级别 = Session["userclass"].ToString();
+            m.用户说明 = Session["usercomment"].ToString();
+            m.年 = System.DateTime.Now.Year.ToString("D4");
+            m.月 = System.DateTime.Now.Month.ToString("D2");
+            m.日 = System.DateTime.Now.Day.ToString("D2");
+            m.当前日期 = m.年 + "." + m.月 + "." + m.日;
+
+            string selStmt = Request.QueryString["SQL"];
+            主表.查询(selStmt);
+
+            fileName = "BranchManagement_" + m.年 + "_" + m.月 + "_" + m.日 + ".xls";
+            //字符编码
+            string http_user_agent = Request.ServerVariables["http_user_agent"].ToLower();
+            if (http_user_agent.IndexOf("firefox") >= 0)
+            {
+                Base64 bas = new Base64();
+                fileName = "=?GB2312?B?" + bas.ToBase64(fileName) + "?=";
+            }
+            else
+            {
+                if (http_user_agent.IndexOf("safari") >= 0 && 
+                    http_user_agent.IndexOf(" version/5") >= 0)
+                {
+                    return;
+                }
+                fileName = System.Web.HttpUtility.UrlEncode(fileName, Encoding.UTF8);
+                fileName = fileName.Replace("+", " ");
+            }
+        }
+    }
+}

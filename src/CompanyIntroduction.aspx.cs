@@ -1,0 +1,10 @@
+namespace 人力资源管理
+{
+	public class About 
+	{
+		 public About()
+		 {
+
+		 }
+	}
+}

@@ -1,0 +1,72 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Web;
+using System.Web.SessionState;
+
+namespace 人力资源管理
+{
+
+    public class ImageFromDB : IHttpHandler, IRequiresSessionState
+    {
+        public void ProcessRequest(HttpContext context)
+        {
+            if (context.Session["login"] == null || context.Session["login"].ToString() != "true")
+            {
+                context.Response.Write("<script>top.location.href='../Default.aspx';</script>");
+                context.Response.End();
+            }
+            else
+            {
+                if (context.Request.QueryString["Table"] == null) return;
+
+                context.Response.AppendHeader("Cache-Control", "no-cache");
+
+                SqlConnection sqlConnect;
+                SqlCommand sqlCommand = new SqlCommand();
+                string table = context.Request.QueryString["Table"];
+                table = 系统.解密(table.Replace("_", "+"));
+                string field = context.Request.QueryString["Field"];
+                field = 系统.解密(field.Replace("_", "+"));
+                string where = context.Request.QueryString["Key"];
+                where = 系统.解密(where.Replace("_", "+"));
+                string w = context.Session["keyValue"].ToString();
+
+                string sql = "select " + field + " from " + table + " where " + where + " = @keyValue";
+
+                sqlConnect = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);
+                try
+                {
+                    sqlConnect.Open();
+                    sqlCommand.Connection = sqlConnect;
+                    sqlCommand.CommandText = sql;
+                    sqlCommand.Parameters.AddWithValue("@keyValue", w);
+                    object img = sqlCommand.ExecuteScalar();
+                    sqlConnect.Close();
+                    MemoryStream ms = new MemoryStream((byte[])img);
+                    BinaryReader br = new BinaryReader(ms);
+                    byte[] bimg = new byte[(Int64)ms.Length];
+                    bimg = br.ReadBytes((Int32)ms.Length);
+                    context.Response.Clear();
+                    context.Response.ContentType = "image/jpeg";
+                    context.Response.BinaryWrite(bimg);
+                    context.Response.End();
+                }
+                catch
+                {
+                    context.Response.Write("<script>history.go(-1);</script>");
+                }
+            }
+        }
+
+        public bool IsReusable
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+
+
+namespace 人力资源管理
+{
+    public class SubMenu1 : System.Web.UI.Page
+    {
+        public string target;
+        
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (Session["login"] == null || Session["login"].ToString() != "true")
+            {
+                Response.Write("<script>top.location.href='../Default.aspx'</script>");
+                Response.End();
+            }
+            else
+            {
+                if (Request.Browser.IsMobileDevice)
+                {
+                    target = "_blank";
+                }
+                else
+                {
+                    target = "_self";
+                }
+
+                Session["pageTitle"] = "";
+            }
+        }
+    }
+}

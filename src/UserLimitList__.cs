@@ -1,0 +1,139 @@
+using System.Data;
+using System.Data.SqlClient;
+using System.Configuration;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+namespace 人力资源管理
+{
+    /// <summary>
+    /// A whole-table loader used for editing; the command builder lets 保存 write back the changes.
+    /// </summary>
+    public class UserLimitList_表 : System.Data.DataTable
+    {
+        //连接字符串
+        private string 连接 = ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString;
+
+        public int count=-1;
+        private SqlCommandBuilder scb;
+        private SqlDataAdapter 数据适配器;
+        private SqlConnection 数据连接;
+        SqlCommand sqlCmd = new SqlCommand();
+
+        //打开
+        public int 打开(string sql)
+        {
+            数据连接 = new SqlConnection(连接);
+            数据适配器 = new SqlDataAdapter();
+            数据适配器.SelectCommand = new SqlCommand(sql, 数据连接);
+            // The builder produces the insert, update and delete commands that 保存 uses; it needs
+            // the query to return a primary key.
+            scb=new SqlCommandBuilder(数据适配器);
+            try
+            {
+                数据连接.Open();
+                this.Clear();
+                // The connection is left open here so that 保存 or 刷新 can reuse it; 关闭 or 保存 closes
+                // it.
+                this.count = 数据适配器.Fill(this);
+            }
+            catch
+            {
+                this.count = -1;
+            }
+            return count;
+        }
+
+        //查询
+        public int 查询(string sql)
+        {
+            数据连接 = new SqlConnection(连接);
+            数据适配器 = new SqlDataAdapter();
+            数据适配器.SelectCommand = new SqlCommand(sql, 数据连接);
+            try
+            {
+                数据连接.Open();
+                // Fill appends to the existing rows because there is no Clear here, so a repeated
+                // 查询 duplicates them.
+                this.count = 数据适配器.Fill(this);
+                数据连接.Close();
+            }
+            catch
+            {
+                this.count = -1;
+            }
+            return count;
+        }
+
+        //执行sql语句
+        public int 删除(string sql)
+        {
+            数据连接 = new SqlConnection(连接);
+            try
+            {
+                数据连接.Open();
+                sqlCmd.Connection = 数据连接;
+                sqlCmd.CommandText = sql; //设置命令文本（T-SQL语句或存储过程）   
+                sqlCmd.ExecuteNonQuery();  //执行返回货影响行数
+                this.count = 1;
+            }
+            catch
+            {
+                this.count = -1;
+            }
+            return count;
+        }
+
+        //一次更新所有行
+        public int 保存()
+        {
+            try
+            {
+                // Returns the number of rows written; it fails when 打开 has not set up the adapter
+                // first.
+                this.count = 数据适配器.Update(this);
+                数据连接.Close();
+                return count;
+            }
+            catch
+            {
+                return -1;
+            }
+        }
+
+
+        //关闭数据连接
+        public int 关闭()
+        {
+            try
+            {
+                数据连接.Close();
+                return 0;
+            }
+            catch
+            {
+                return -1;
+            }
+        }
+
+        //刷新数据绑定
+        public int 刷新(string cSql)
+        {
+            // Needs an adapter from an earlier 打开 or 查询.
+            数据适配器.SelectCommand.CommandText = cSql;
+            this.Clear();
+            try
+            {
+                this.count = 数据适配器.Fill(this);
+            }
+            catch
+            {
+                this.count = -1;
+            }
+            return count;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace 人力资源管理
+{
+    public partial class 用户使用说明
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.Button Button1;
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+using System.Data.SqlClient;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+
+namespace 人力资源管理
+{
+	/// <summary>
+	/// 工资表制作_Rpt 的摘要说明。
+	/// </summary>
+	public class 工资表制作_Rpt : System.Web.UI.Page
+	{
+		public struct memvar
+		{
+			public string   部门名称 ;
+			public string   部门编码 ;
+			public string   用户名称 ;
+			public string   用户编码 ;
+			public string   用户级别 ;
+			public string   用户说明 ;
+			public string   年 ;
+			public string   月 ;
+			public string   日 ;
+			public string   当前日期 ;
+			public string   年份 ;
+			public string   月份 ;
+		}
+		public memvar m = new memvar () ;
+		
+		public string 年份 ;
+		public string 月份 ;
+
+ 	    public 工资表制作_表 主表 = new 工资表制作_表();
+ 	
+		protected void Page_Load(object sender, System.EventArgs e)
+		{
+			if ((Session["login"] == null) || (Session["login"].ToString() != "true")) 
+			{ 
+				//弹出新窗口时必须用top.location 重定向所有框架网页
+				Response.Write("<script>top.location.href='Default.aspx';</script>");
+				Response.End(); 
+				return;
+			}
+
+			if (! 系统.权限检查(this.Title,Session["username"].ToString(),Session["userclass"].ToString()))
+			{
+				Response.Write("<script>alert('缺少访问权限 ！（请联系管理员）');</script>");
+				Response.Write("<script>history.go(-1);</script>");
+				Response.End();
+				return;
+			}  
+
+			m.部门名称 = Session["sectionname"].ToString () ;
+			m.部门编码 = Session["sectionnumb"].ToString () ;
+			m.用户名称 = Session["username"].ToString () ;
+			m.用户编码 = Session["usernumb"].ToString () ;
+			m.用户级别 = Session["userclass"].ToString () ;
+			m.用户说明 = Session["usercomment"].ToString () ;
+			m.年 = DateTime.Now.Year.ToString("D4") ;
+			m.月 = DateTime.Now.Month.ToString("D2") ;
+			m.日 = DateTime.Now.Day.ToString("D2")  ;
+			m.当前日期 = m.年 + "." + m.月 + "." + m.日  ;
+
+			年份 = 工资表制作.年份 ;
+			m.年份 = 工资表制作.年份 ;
+			月份 = 工资表制作.月份 ;
+			m.月份 = 工资表制作.月份 ;
+
+  		    string cSql ;
+ 		    cSql = Session["sql"].ToString() ;
+			主表.page = Convert.ToInt16(Session["page"]) ;
+			主表.pagesize = Convert.ToInt16(Session["pagesize"]) ;
+ 		    主表.打开(cSql);
+		}
+
+
+		// 日期格式转换函数
+		protected string dtoc( object field)
+		{	
+			if (field == System.DBNull.Value)
+			{
+				return "";
+			}
+			else
+			{
+				DateTime val = Convert.ToDateTime(field) ;
+				string dateString = val.ToString("yyyy.MM.dd");
+				return dateString ;
+			}
+		}
+
+
+
+	}
+}
