@@ -1,0 +1,15 @@
+<%@ Page Language="C#" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>人力资源管理</title></head>
+<body>
+<h1>人力资源管理</h1>
+<p><%= HttpUtility.HtmlEncode(Session["username"]) %></p>
+<ul>
+<li><a href="SubMenu1.aspx">人事档案</a></li>
+<li><a href="SubMenu3.aspx">工资管理</a></li>
+<li><a href="SubMenu.aspx">系统管理</a></li>
+<li><a href="../Default.aspx">退出</a></li>
+</ul>
+</body>
+</html>
