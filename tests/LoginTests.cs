@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 [Collection("site")]
@@ -17,6 +18,19 @@ public class LoginTests
         Assert.EndsWith("/Menu/MainMenu.aspx", b.Last.RequestMessage.RequestUri.AbsolutePath);
         Assert.Contains("SubMenu1.aspx", page);
         Assert.Contains("登录", Site.Sql("SELECT 操作 FROM 系统_日志 WHERE 用户名称='admin';")[0]);
+    }
+
+    [Fact]
+    public void MenuLinksReachEveryPage()
+    {
+        var b = site.Browser();
+        b.Login("admin", "admin");
+        foreach (string menu in new[] { "SubMenu1", "SubMenu3", "SubMenu" })
+            foreach (Match link in Regex.Matches(b.Get($"Menu/{menu}.aspx"), "href=\"\\.\\./([^\"]+)\""))
+            {
+                string page = b.Get(link.Groups[1].Value);
+                Assert.True(b.Last.IsSuccessStatusCode && !page.Contains("Server Error"), link.Groups[1].Value + ": " + page);
+            }
     }
 
     [Fact]
