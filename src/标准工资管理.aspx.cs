@@ -200,9 +200,10 @@ namespace 人力资源管理
             主表.page = Convert.ToInt16(this.页码.Value);
             openDataTable();
 
-            if (Convert.ToInt16(this.页码.Value) > 主表.pageCount) {
-                this.页码.Value = 主表.pageCount.ToString();
+            if (Convert.ToInt16(this.页码.Value) >= 主表.pageCount && 主表.pageCount > 0) {
+                this.页码.Value = (主表.pageCount - 1).ToString();
                 主表.page = Convert.ToInt16(this.页码.Value);
+                openDataTable();
             }
             if (主表.pageCount <= 1) {
                 Button4.Enabled = false;
