@@ -174,7 +174,9 @@ namespace System.Data.SqlClient
         private readonly SqliteCommandBuilder inner;
 
         public SqlCommandBuilder() { inner = new SqliteCommandBuilder(); }
-        public SqlCommandBuilder(SqlDataAdapter adapter) { inner = new SqliteCommandBuilder(adapter.inner); }
+        // rows are found by their key alone: SQLite compares dates as text, so matching every
+        // original value (SQL Server's way) would miss rows whose dates were written in another form
+        public SqlCommandBuilder(SqlDataAdapter adapter) { inner = new SqliteCommandBuilder(adapter.inner) { ConflictOption = ConflictOption.OverwriteChanges }; }
 
         public string QuoteIdentifier(string unquotedIdentifier) { return inner.QuoteIdentifier(unquotedIdentifier); }
         public SqlCommand GetInsertCommand() { return new SqlCommand(inner.GetInsertCommand()); }
