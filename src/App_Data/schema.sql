@@ -91,7 +91,9 @@ CREATE TABLE 人事档案 (
   录入人 nvarchar(20),
   录入日期 datetime,
   照片1 image,
-  照片2 image
+  照片2 image,
+  附件 nvarchar(200),
+  附件_ image
 );
 
 CREATE TABLE 工作简历 (
