@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="GetMailCount.cs" Class="人力资源管理.SOA.GetMailCount" %>
