@@ -1,0 +1,11 @@
+<%@ Page Title="用户帮助文件脚本" Language="C#" AutoEventWireup="true" CodeBehind="用户帮助文件脚本.aspx.cs" Inherits="人力资源管理.用户帮助文件脚本" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /></head>
+<body>
+<form id="form1" runat="server">
+<h1>用户帮助文件脚本</h1>
+<p><asp:Button ID="Button1" runat="server" Text="下载" OnClick="LinkButton1_Click" /></p>
+</form>
+</body>
+</html>
