@@ -429,10 +429,10 @@ namespace 人力资源管理
         protected void Button2_Click(object sender, EventArgs e)
         {
 
-            子表.打开("", 0);
+            子表.打开("SELECT * FROM 工作简历 WHERE 编号='" + _编号.Text.Replace("'", "''") + "'", 0);
 
             string strSQLString = "SELECT *  FROM 人事档案 WHERE 编号='" + _编号.Text.Replace("'", "''") + "'";
-            SqlConnection cnnXSGL = new SqlConnection(ConfigurationManager.ConnectionStrings["默认连接_3Q516SELVOFEN2"].ConnectionString);
+            SqlConnection cnnXSGL = new SqlConnection(ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);
 
             try
             {
@@ -963,7 +963,7 @@ namespace 人力资源管理
         {
             string strSQLString = "DELETE FROM 人事档案 WHERE 编号='" + _编号.Text.Replace("'", "''") + "'";
             
-            SqlConnection cnnXSGL = new SqlConnection(ConfigurationManager.ConnectionStrings["默认连接_3Q516SELVOFEN2"].ConnectionString);
+            SqlConnection cnnXSGL = new SqlConnection(ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);
 
             try
             {
@@ -1008,10 +1008,11 @@ namespace 人力资源管理
             }
             主表.page = Convert.ToInt16(页码.Value);
             openDataTable();
-            if (Convert.ToInt16(页码.Value) > 主表.pageCount)
+            if (Convert.ToInt16(页码.Value) >= 主表.pageCount && 主表.pageCount > 0)
             {
-                页码.Value = 主表.pageCount.ToString();
+                页码.Value = (主表.pageCount - 1).ToString();
                 主表.page = Convert.ToInt16(页码.Value);
+                openDataTable();
             }
 
             if (主表.pageCount <= 1)
