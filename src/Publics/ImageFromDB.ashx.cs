@@ -50,7 +50,6 @@ namespace 人力资源管理
                     context.Response.Clear();
                     context.Response.ContentType = "image/jpeg";
                     context.Response.BinaryWrite(bimg);
-                    context.Response.End();
                 }
                 catch
                 {
