@@ -1,26 +1,4 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="人事档案修改.aspx.cs" Inherits="人力资源管理.人事档案修改" Title="人事档案修改" %>
-<script runat="server">
-// Mono 读 multipart 表单时把字段名按 Latin-1 解码（中文名成了乱码，文件与文本框都收不到）：按 UTF-8 补上正确的名字
-protected override System.Collections.Specialized.NameValueCollection DeterminePostBackMode()
-{
-  if ((Request.ContentType ?? "").StartsWith("multipart/form-data"))
-  {
-    System.Text.Encoding latin1 = System.Text.Encoding.GetEncoding(28591);
-    System.Reflection.BindingFlags 非公开 = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-    System.Reflection.PropertyInfo 只读 = typeof(System.Collections.Specialized.NameObjectCollectionBase).GetProperty("IsReadOnly", 非公开);
-    只读.SetValue(Request.Form, false, null);
-    foreach (string k in Request.Form.AllKeys)
-      if (k != null && k != System.Text.Encoding.UTF8.GetString(latin1.GetBytes(k)))
-        foreach (string v in Request.Form.GetValues(k)) Request.Form.Add(System.Text.Encoding.UTF8.GetString(latin1.GetBytes(k)), v);
-    只读.SetValue(Request.Form, true, null);
-    System.Reflection.MethodInfo 加入 = typeof(System.Collections.Specialized.NameObjectCollectionBase).GetMethod("BaseAdd", 非公开);
-    foreach (string k in Request.Files.AllKeys)
-      if (k != System.Text.Encoding.UTF8.GetString(latin1.GetBytes(k)))
-        加入.Invoke(Request.Files, new object[] { System.Text.Encoding.UTF8.GetString(latin1.GetBytes(k)), Request.Files[k] });
-  }
-  return base.DeterminePostBackMode();
-}
-</script>
 <!DOCTYPE html>
 <html>
 <head runat="server"><meta charset="utf-8" /><script src="common.js"></script></head>
