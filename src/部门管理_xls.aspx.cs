@@ -58,7 +58,7 @@ namespace 人力资源管理
             m.日                    = System.DateTime.Now.Day.ToString("D2");
             m.当前日期              = m.年 + "." + m.月 + "." + m.日;
 
-            string    sql      = Session[ "sql" ] as string;
+            string    sql      = Request.QueryString["SQL"];
             主表.查询(sql);
             
             fileName           = "部门管理_" + m.年 + "_" + m.月 + "_" + m.日 + ".xls"; 
