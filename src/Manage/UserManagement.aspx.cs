@@ -43,6 +43,7 @@ namespace 人力资源管理
             {
                 Response.Write("<script>alert('缺少访问权限 ！（只有超级用户才能使用此功能）');</script>");
                 Response.Write("<script>history.go(-1);</script>");
+                Response.End();
             }
             else
             {
