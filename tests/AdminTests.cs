@@ -1,0 +1,176 @@
+using Xunit;
+
+[Collection("site")]
+public class AdminTests
+{
+    readonly Site site;
+    public AdminTests(Site site) { this.site = site; }
+
+    static string Q(string sql) => Site.Sql(sql).FirstOrDefault();
+    static List<string> Col(string page, string name) => Browser.Fields(page).Where(f => f.Item1 == name).Select(f => f.Item2).ToList();
+
+    // the page's form with the n-th (n < 0: counted from the end) field of that name set, and a button added
+    static List<(string, string)> Form(string page, string button, params (string name, int n, string value)[] set)
+    {
+        var f = Browser.Fields(page);
+        foreach (var (name, n, value) in set)
+        {
+            var at = f.Select((x, i) => (x.Item1, i)).Where(x => x.Item1 == name).Select(x => x.i).ToList();
+            f[at[n < 0 ? at.Count + n : n]] = (name, value);
+        }
+        f.Add((button, "x"));
+        return f;
+    }
+
+    Browser Login(string user, string password)
+    {
+        var b = site.Browser();
+        b.Http.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0");
+        b.Login(user, password);
+        return b;
+    }
+
+    static void AssertExcel(Browser b, string page, params string[] cells)
+    {
+        Assert.Equal("application/vnd.ms-excel", b.Last.Content.Headers.ContentType.MediaType);
+        Assert.Equal("attachment", b.Last.Content.Headers.ContentDisposition.DispositionType);
+        foreach (var c in cells) Assert.Contains("<td>" + c + "</td>", page);
+    }
+
+    [Theory]
+    [InlineData("Manage/UserManagement.aspx", "甲", "910")]
+    [InlineData("用户管理.aspx", "乙", "920")]
+    public void UsersAreAddedEditedPagedDeletedAndExported(string url, string t, string code)
+    {
+        string dept = "用户部" + t;
+        Site.Sql($"INSERT INTO 系统_部门 (部门名称,部门编码) VALUES ('{dept}','{code}');" + string.Concat(Enumerable.Range(0, 11).Select(i =>
+            $"INSERT INTO 系统_用户 (用户名称,用户编码,用户级别,部门名称,部门编码) VALUES ('{t}{i:D2}','{t}{i:D2}','普通用户','{dept}','{code}');")));
+        var b = Login("admin", "admin");
+        string p = b.Post(url, b.Get(url), ("S_部门", dept), ("每页行数", "10"), ("Button1", "保存"));
+        Assert.Equal(10, Col(p, "_用户名称").Count);
+        p = b.Post(url, p, ("Button6", "下页"));
+        Assert.Equal(new[] { t + "10" }, Col(p, "_用户名称"));
+        p = b.Post(url, p, ("Button2", "新增"));
+        p = b.Post(url, Form(p, "Button5", ("_用户名称", -1, t + "新"), ("_用户编码", -1, t + "11"), ("_用户级别", -1, "超级用户"), ("_姓名", -1, "新人")));
+        Assert.Equal($"超级用户|0|{dept}|{code}|新人", Q($"SELECT 用户级别,用户标识,部门名称,部门编码,姓名 FROM 系统_用户 WHERE 用户名称='{t}新';"));
+        Assert.Equal(t + "00", Col(p, "_用户名称")[0]);
+        var f = Form(p, "Button9", ("_电话", 0, "123"));
+        f.Add(("_用户标识", t + "01"));
+        p = b.Post(url, f);
+        Assert.Equal("123|0", Q($"SELECT 电话,用户标识 FROM 系统_用户 WHERE 用户名称='{t}00';"));
+        Assert.Equal("1", Q($"SELECT 用户标识 FROM 系统_用户 WHERE 用户名称='{t}01';"));
+        p = b.Post(url, p, ("关键字值", t + "03"), ("Button3", "删除"));
+        Assert.Equal("0", Q($"SELECT count(*) FROM 系统_用户 WHERE 用户名称='{t}03';"));
+        Assert.DoesNotContain(t + "03", Col(p, "_用户名称"));
+        p = b.Post(url, p, ("每页行数", "20"), ("Button1", "保存"));
+        Assert.Equal(11, Col(p, "_用户名称").Count);
+        Assert.Equal("20", Browser.Field(b.Get(url), "每页行数"));
+        AssertExcel(b, b.Post(url, p, ("Button8", "导出 Excel")), t + "新", t + "10");
+    }
+
+    [Theory]
+    [InlineData("Manage/BranchManagement.aspx", "丙")]
+    [InlineData("部门管理.aspx", "丁")]
+    public void DepartmentsAreAddedEditedPagedDeletedAndExported(string url, string t)
+    {
+        Site.Sql(string.Concat(Enumerable.Range(0, 11).Select(i => $"INSERT INTO 系统_部门 (部门名称,部门编码) VALUES ('{t}部{i:D2}','{t}{i:D2}');")));
+        var b = Login("admin", "admin");
+        string p = b.Post(url, b.Post(url, b.Get(url), ("每页行数", "10"), ("Button1", "保存")), ("Button6", "下页"));
+        Assert.Equal(Q("SELECT 部门名称 FROM 系统_部门 ORDER BY 部门编码 LIMIT 1 OFFSET 10;"), Col(p, "_部门名称")[0]);
+        p = b.Post(url, b.Post(url, p, ("每页行数", "50"), ("Button1", "保存")), ("Button2", "新增"));
+        p = b.Post(url, Form(p, "Button9", ("_部门名称", -1, t + "新部"), ("_部门编码", -1, t + "99"), ("_员工人数", -1, "7")));
+        Assert.Equal("7", Q($"SELECT CAST(员工人数 AS INT) FROM 系统_部门 WHERE 部门名称='{t}新部';"));
+        p = b.Post(url, Form(p, "Button9", ("_负责人", Col(p, "_部门名称").IndexOf(t + "新部"), "老王")));
+        Assert.Equal("老王", Q($"SELECT 负责人 FROM 系统_部门 WHERE 部门名称='{t}新部';"));
+        b.Post(url, p, ("关键字值", t + "部00"), ("Button3", "删除"));
+        Assert.Equal("0", Q($"SELECT count(*) FROM 系统_部门 WHERE 部门名称='{t}部00';"));
+        AssertExcel(b, b.Post(url, p, ("Button8", "导出 Excel")), t + "新部", "老王");
+    }
+
+    [Theory]
+    [InlineData("Manage/ClassManagement.aspx", "戊")]
+    [InlineData("级别管理.aspx", "己")]
+    public void LevelsAreAddedEditedPagedDeletedAndExported(string url, string t)
+    {
+        Site.Sql(string.Concat(Enumerable.Range(0, 10).Select(i => $"INSERT INTO 系统_级别 (用户级别,说明) VALUES ('{t}级{i}','');")));
+        var b = Login("admin", "admin");
+        string p = b.Post(url, b.Post(url, b.Get(url), ("每页行数", "10"), ("Button1", "查看")), ("Button6", "下页"));
+        Assert.Equal(Q("SELECT ID FROM 系统_级别 LIMIT 1 OFFSET 10;"), Col(p, "_ID")[0]);
+        p = b.Post(url, Form(b.Post(url, p, ("Button2", "新增")), "Button9", ("_用户级别", -1, t + "新级"), ("_说明", -1, "新")));
+        Assert.Equal("新", Q($"SELECT 说明 FROM 系统_级别 WHERE 用户级别='{t}新级';"));
+        p = b.Post(url, Form(p, "Button9", ("_说明", -1, "改")));
+        Assert.Equal("改", Q($"SELECT 说明 FROM 系统_级别 WHERE 用户级别='{t}新级';"));
+        b.Post(url, p, ("关键字值", Q($"SELECT ID FROM 系统_级别 WHERE 用户级别='{t}级0';")), ("Button3", "删除"));
+        Assert.Equal("0", Q($"SELECT count(*) FROM 系统_级别 WHERE 用户级别='{t}级0';"));
+        AssertExcel(b, b.Post(url, p, ("Button8", "导出 Excel")), t + "新级", "改");
+    }
+
+    [Fact]
+    public void GrantingAModuleToAUserOrALevelOpensThatPage()
+    {
+        Site.Sql("INSERT INTO 系统_用户 (用户名称,用户密码,用户级别,部门名称,部门编码) VALUES ('授权甲','pw','授权级甲','办公室','001'),('授权乙','pw','授权级乙','办公室','001');INSERT INTO 系统_级别 (用户级别) VALUES ('授权级乙');");
+        var admin = Login("admin", "admin");
+        string u = "Manage/UserLimitList.aspx?UserName=" + Uri.EscapeDataString("授权甲");
+        string p = admin.Post(u, admin.Get(u), ("check", "工资表查询"), ("Button3", "保存"));
+        Assert.Contains("授权甲的用户权限已经保存", p);
+        var a = Login("授权甲", "pw");
+        Assert.Contains("缺少访问权限", a.Get("修改密码.aspx"));
+        admin.Post(u, p, ("check", "工资表查询"), ("check", "修改密码"), ("Button3", "保存"));
+        Assert.Equal(new[] { "修改密码|admin", "工资表查询|admin" }, Site.Sql("SELECT 模块名称,授权人 FROM 系统_权限 WHERE 用户名称='授权甲' ORDER BY 模块名称;"));
+        Assert.Equal("授权甲", Browser.Field(a.Get("修改密码.aspx"), "TextBox1"));
+
+        string list = admin.Get("Manage/UserLimit.aspx");
+        string l = "Manage/ClassLimitList.aspx?UserClass=" + Uri.EscapeDataString("授权级乙");
+        Assert.Contains("\"" + l.Substring(7) + "\"", list);
+        Assert.Contains("checked", admin.Post(l, admin.Get(l), ("check", "修改密码"), ("Button3", "保存")));
+        Assert.Equal("授权乙", Browser.Field(Login("授权乙", "pw").Get("修改密码.aspx"), "TextBox1"));
+    }
+
+    [Theory]
+    [InlineData("Account/ChangePassword.aspx", "改密甲")]
+    [InlineData("修改密码.aspx", "改密乙")]
+    public void PasswordIsChangedGivenTheOldOneAndTheNewOneTwice(string url, string name)
+    {
+        Site.Sql($"INSERT INTO 系统_用户 (用户名称,用户密码,用户级别,部门名称,部门编码) VALUES ('{name}','old','超级用户','办公室','001');");
+        var b = Login(name, "old");
+        string p = b.Get(url);
+        Assert.Contains("输入的密码不一致", b.Post(url, p, ("TextBox2", "old"), ("TextBox3", "a"), ("TextBox4", "b"), ("Button1", "确定")));
+        Assert.Contains("请输入正确的原密码", b.Post(url, p, ("TextBox2", "bad"), ("TextBox3", "new"), ("TextBox4", "new"), ("Button1", "确定")));
+        Assert.Equal("old", Q($"SELECT 用户密码 FROM 系统_用户 WHERE 用户名称='{name}';"));
+        Assert.Contains("密码已经修改成功", b.Post(url, p, ("TextBox2", "old"), ("TextBox3", "new"), ("TextBox4", "new"), ("Button1", "确定")));
+        Assert.Equal("new", Q($"SELECT 用户密码 FROM 系统_用户 WHERE 用户名称='{name}';"));
+    }
+
+    [Fact]
+    public void ProfileIsSaved()
+    {
+        Site.Sql("INSERT INTO 系统_用户 (用户名称,用户密码,用户级别,部门名称,部门编码) VALUES ('资料甲','pw','超级用户','办公室','001');");
+        var b = Login("资料甲", "pw");
+        string p = b.Get("Account/UserInfo.aspx");
+        Assert.Equal("资料甲", Browser.Field(p, "TextBox1"));
+        p = b.Post("Account/UserInfo.aspx", p, ("TextBox2", "张三"), ("性别", "RadioButton2"), ("TextBox3", "1990.05.06"), ("TextBox7", "010-1"), ("Button1", "保存"));
+        Assert.Contains("用户信息修改成功", p);
+        Assert.Equal("张三|女|1990-05-06|010-1", Q("SELECT 姓名,性别,date(出生日期),传真 FROM 系统_用户 WHERE 用户名称='资料甲';"));
+        Assert.Contains("出生日期格式不正确", b.Post("Account/UserInfo.aspx", p, ("TextBox3", "no date"), ("Button1", "保存")));
+    }
+
+    [Fact]
+    public void OrdinaryUserIsTurnedAwayFromTheAdministrationPages()
+    {
+        Site.Sql("INSERT INTO 系统_用户 (用户名称,用户密码,用户级别,部门名称,部门编码) VALUES ('受限甲','pw','受限级','办公室','001');" +
+            "INSERT INTO 系统_权限 (系统标识,用户名称,模块名称) VALUES ('RK_3Q516YHW2','受限甲','用户使用说明');");
+        var b = Login("受限甲", "pw");
+        foreach (var u in new[] { "Manage/UserManagement.aspx", "用户管理.aspx", "Manage/BranchManagement.aspx", "部门管理.aspx", "Manage/ClassManagement.aspx", "级别管理.aspx",
+            "Manage/UserLimit.aspx", "Manage/UserLimitList.aspx?UserName=admin", "Manage/ClassLimitList.aspx?UserClass=x", "Manage/UserManagement_xls.aspx?SQL=select * from 系统_用户",
+            "用户管理_xls.aspx?SQL=select * from 系统_用户", "Manage/BranchManagement_xls.aspx?SQL=select * from 系统_部门", "部门管理_xls.aspx?SQL=select * from 系统_部门",
+            "Manage/ClassManagement_xls.aspx", "级别管理_xls.aspx" })
+        {
+            string p = b.Get(u);
+            Assert.Contains("只有超级用户才能使用此功能", p);
+            Assert.DoesNotContain("admin", p);
+            Assert.Equal("text/html", b.Last.Content.Headers.ContentType.MediaType);
+        }
+        b.Post("Manage/UserManagement.aspx", Login("admin", "admin").Get("Manage/UserManagement.aspx"), ("关键字值", "受限甲"), ("Button3", "删除"));
+        Assert.Equal("1", Q("SELECT count(*) FROM 系统_用户 WHERE 用户名称='受限甲';"));
+    }
+}
