@@ -17,7 +17,7 @@
 <td><input name="_负责人" value="<%: r["负责人"] %>" /></td>
 <td><input name="_电话" value="<%: r["电话"] %>" /></td>
 <td><input name="_通信地址" value="<%: r["通信地址"] %>" /></td>
-<td><input name="_员工人数" type="number" value="<%: r["员工人数"] %>" /></td>
+<td><input name="_员工人数" value="<%: r["员工人数"] %>" /></td>
 <td><input name="_备注" value="<%: r["备注"] %>" /></td>
 </tr>
 <% } %>
