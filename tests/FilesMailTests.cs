@@ -51,27 +51,57 @@ public class FilesMailTests
 
     static byte[] Body(Browser b) => b.Last.Content.ReadAsByteArrayAsync().Result;
 
+    // Opens 人事档案修改 on a person, as a user does before using its 附件 links: the page sets
+    // Session keyValue (the person's 编号) and pageTitle, which the X and F kinds read.
+    static string OpenPerson(Browser b, string number, string department)
+    {
+        Site.Sql($"INSERT INTO 人事档案 (编号,部门,姓名) VALUES ('{number}','{department}','附件人');");
+        return b.Post("人事档案修改.aspx", b.Get("人事档案修改.aspx"), ("S_部门", department), ("Button1", "查询"));
+    }
+
+    static string Link(string page, string handler) =>
+        System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(page, "Publics/" + handler + "\\?[^'\"]*").Value);
+
     [Fact]
     public void XKindsKeepTheFileInTheRow()
     {
-        // FileUpload/FileDownloadX/FileManagement_annexX take the key from Session keyValue, which login sets to ""
-        Site.Sql("INSERT INTO 人事档案 (编号,姓名) VALUES ('','附件X');");
-        try
-        {
-            var b = As("admin");
-            Upload(b, "Publics/FileUpload.aspx?" + Q(), "x.txt", new byte[] { 1, 2, 0, 3 });
-            Assert.Equal("x.txt|01020003", Site.Sql("SELECT 附件, hex(附件_) FROM 人事档案 WHERE 编号='';")[0]);
-            Assert.Equal(new byte[] { 1, 2, 0, 3 }, Bytes(b, "Publics/FileDownloadX.ashx?" + Q()));
-            Assert.Contains("x.txt", b.Last.Content.Headers.GetValues("Content-Disposition").First());
-            b.Get("Publics/FileManagement_annexX.ashx?" + Q());
-            Assert.Equal("|1", Site.Sql("SELECT 附件, 附件_ IS NULL FROM 人事档案 WHERE 编号='';")[0]);
+        var b = As("admin");
+        string page = OpenPerson(b, "X01", "附件X部");
+        Upload(b, Link(page, "FileUpload.aspx"), "x.txt", new byte[] { 1, 2, 0, 3 });
+        Assert.Equal("x.txt|01020003", Site.Sql("SELECT 附件, hex(附件_) FROM 人事档案 WHERE 编号='X01';")[0]);
+        Assert.Equal(new byte[] { 1, 2, 0, 3 }, Bytes(b, Link(page, "FileDownloadX.ashx")));
+        Assert.Contains("x.txt", b.Last.Content.Headers.GetValues("Content-Disposition").First());
+        b.Get(Link(page, "FileManagement_annexX.ashx"));
+        Assert.Equal("|1", Site.Sql("SELECT 附件, 附件_ IS NULL FROM 人事档案 WHERE 编号='X01';")[0]);
 
-            Upload(b, "Publics/FileUploadXB.aspx?" + Q(""), "xb.txt", new byte[] { 9, 8 });
-            Assert.Equal(new byte[] { 9, 8 }, Bytes(b, "Publics/FileDownloadX.ashx?" + Q()));
-            b.Get("Publics/FileDeleteXB.ashx?" + Q(""));
-            Assert.Equal("|1", Site.Sql("SELECT 附件, 附件_ IS NULL FROM 人事档案 WHERE 编号='';")[0]);
-        }
-        finally { Site.Sql("DELETE FROM 人事档案 WHERE 编号='';"); }
+        Upload(b, "Publics/FileUploadXB.aspx?" + Q("X01"), "xb.txt", new byte[] { 9, 8 });
+        Assert.Equal(new byte[] { 9, 8 }, Bytes(b, Link(page, "FileDownloadX.ashx")));
+        b.Get("Publics/FileDeleteXB.ashx?" + Q("X01"));
+        Assert.Equal("|1", Site.Sql("SELECT 附件, 附件_ IS NULL FROM 人事档案 WHERE 编号='X01';")[0]);
+    }
+
+    [Fact]
+    public void FKindsKeepTheFileOnDisk()
+    {
+        var b = As("admin");
+        OpenPerson(b, "F01", "附件F部");
+        string file = Path.Combine(Site.Root, "src/DownLoad_3Q5173BM3/人事档案/附件/F01");
+        Upload(b, "Publics/FileUploadF.aspx?" + Q(), "f.doc", new byte[] { 5, 0, 6 });
+        Assert.Equal("f.doc", Site.Sql("SELECT 附件 FROM 人事档案 WHERE 编号='F01';")[0]);
+        Assert.Equal(new byte[] { 5, 0, 6 }, File.ReadAllBytes(file));
+        Assert.Equal(new byte[] { 5, 0, 6 }, Bytes(b, "Publics/FileDownloadF.ashx?" + Q()));
+        b.Get("Publics/FileDelete.ashx?" + Q());
+        Assert.Empty(Site.Sql("SELECT 附件 FROM 人事档案 WHERE 编号='F01' AND 附件 IS NOT NULL;"));
+        Assert.False(File.Exists(file));
+    }
+
+    [Fact]
+    public void FileDownloadServesTheRepositoryRowOfTheSessionKey()
+    {
+        Site.Sql("INSERT INTO 系统_文件仓库 (ID,文件名称,附件) VALUES (900001,'库.txt',X'4B00');");
+        var b = As("admin");
+        OpenPerson(b, "900001", "附件库部");
+        Assert.Equal(new byte[] { 0x4B, 0 }, Bytes(b, "Publics/FileDownload.ashx"));
     }
 
     [Fact]
