@@ -51,7 +51,7 @@ public sealed class Site : IDisposable
 
     public void Dispose()
     {
-        try { Process.Start("kill", $"-TERM -{server.Id}").WaitForExit(); } catch { }
+        try { Process.Start("kill", $"-TERM -- -{server.Id}").WaitForExit(); } catch { }
     }
 }
 
