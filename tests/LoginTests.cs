@@ -74,7 +74,7 @@ public class LoginTests
         string page = b.Post("Default.aspx", b.Get("Default.aspx"), ("Button2", "注册"));
         page = b.Post("Account/NewUser.aspx", page, ("TextBox1", "新用户+1"), ("TextBox2", "secret"), ("TextBox3", "secret"), ("Button1", "注册"));
         Assert.Contains("用户注册成功", page);
-        Assert.Equal("secret", Site.Sql("SELECT 用户密码 FROM 系统_用户 WHERE 用户名称='新用户+1';")[0]);
+        Assert.Equal("secret|办公室|001", Site.Sql("SELECT 用户密码,部门名称,部门编码 FROM 系统_用户 WHERE 用户名称='新用户+1';")[0]);
         Assert.Equal("用户名已被注册", b.Get("Account/GetUserCount.ashx?username=" + Uri.EscapeDataString(Uri.EscapeDataString("新用户+1"))));
         Assert.Contains("用户名已被注册", b.Post("Account/NewUser.aspx", page, ("TextBox1", "新用户+1"), ("TextBox2", "x"), ("TextBox3", "x"), ("Button1", "注册")));
     }

@@ -14,6 +14,7 @@ namespace 人力资源管理.Account
 		protected System.Web.UI.WebControls.TextBox TextBox1;
 		protected System.Web.UI.WebControls.TextBox TextBox2;
 		protected System.Web.UI.WebControls.TextBox TextBox3;
+		protected System.Web.UI.WebControls.DropDownList S_部门;
 		protected System.Web.UI.WebControls.Button Button1;
 		protected System.Web.UI.WebControls.HiddenField HiddenField1;
 
@@ -44,6 +45,8 @@ namespace 人力资源管理.Account
 				DataRow row = dataTable.NewRow();
 				row["用户名称"] = TextBox1.Text.Trim();
 				row["用户密码"] = TextBox2.Text;
+				row["部门名称"] = S_部门.SelectedItem.Text;
+				row["部门编码"] = S_部门.SelectedValue;
 				row["用户标识"] = 0;
 				row["尝试次数"] = 0;
 				dataTable.Rows.Add(row);
