@@ -168,10 +168,11 @@ namespace 人力资源管理
             主表.page = Convert.ToInt16(页码.Value);
 
             openDataTable();
-            if (Convert.ToInt16(页码.Value) > 主表.pageCount)
+            if (Convert.ToInt16(页码.Value) >= 主表.pageCount && 主表.pageCount > 0)
             {
-               页码.Value = 主表.pageCount.ToString();
+               页码.Value = (主表.pageCount - 1).ToString();
                主表.page = Convert.ToInt16(页码.Value); 
+               openDataTable();
             }
             if (!(主表.pageCount > 1))
             {

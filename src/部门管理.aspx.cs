@@ -144,10 +144,11 @@ namespace 人力资源管理
 			主表.pagesize = Convert.ToInt16(每页行数.Text);
 			主表.page = Convert.ToInt16(页码.Value);
 			openDataTable();
-			if (Convert.ToInt16(页码.Value) > 主表.pageCount) //当页码大于总页数时，自动翻到最后一页
+			if (Convert.ToInt16(页码.Value) >= 主表.pageCount && 主表.pageCount > 0) //当页码超出最后一页时，自动翻到最后一页
 			{
-				页码.Value = 主表.pageCount.ToString();
+				页码.Value = (主表.pageCount - 1).ToString();
 				主表.page = Convert.ToInt16(页码.Value);
+				openDataTable();
 			}
 			if (!(主表.pageCount > 1))
 			{//如果没有翻页功能

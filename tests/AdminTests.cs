@@ -50,6 +50,8 @@ public class AdminTests
         Assert.Equal(10, Col(p, "_用户名称").Count);
         p = b.Post(url, p, ("Button6", "下页"));
         Assert.Equal(new[] { t + "10" }, Col(p, "_用户名称"));
+        p = b.Post(url, p, ("关键字值", t + "10"), ("Button3", "删除")); // the last page's last row: back to the page before
+        Assert.Equal(("0", 10), (Browser.Field(p, "页码"), Col(p, "_用户名称").Count));
         p = b.Post(url, p, ("Button2", "新增"));
         p = b.Post(url, Form(p, "Button5", ("_用户名称", -1, t + "新"), ("_用户编码", -1, t + "11"), ("_用户级别", -1, "超级用户"), ("_姓名", -1, "新人")));
         Assert.Equal($"超级用户|0|{dept}|{code}|新人", Q($"SELECT 用户级别,用户标识,部门名称,部门编码,姓名 FROM 系统_用户 WHERE 用户名称='{t}新';"));
@@ -63,9 +65,9 @@ public class AdminTests
         Assert.Equal("0", Q($"SELECT count(*) FROM 系统_用户 WHERE 用户名称='{t}03';"));
         Assert.DoesNotContain(t + "03", Col(p, "_用户名称"));
         p = b.Post(url, p, ("每页行数", "20"), ("Button1", "保存"));
-        Assert.Equal(11, Col(p, "_用户名称").Count);
+        Assert.Equal(10, Col(p, "_用户名称").Count);
         Assert.Equal("20", Browser.Field(b.Get(url), "每页行数"));
-        AssertExcel(b, b.Post(url, p, ("Button8", "导出 Excel")), t + "新", t + "10");
+        AssertExcel(b, b.Post(url, p, ("Button8", "导出 Excel")), t + "新", t + "09");
     }
 
     [Theory]

@@ -94,10 +94,11 @@ namespace 人力资源管理
             this.主表.pagesize = Convert.ToInt16(this.每页行数.Text);
             this.主表.page = Convert.ToInt16(this.页码.Value);
             this.openDataTable();
-            if (Convert.ToInt16(this.页码.Value) > this.主表.pageCount)
+            if (Convert.ToInt16(this.页码.Value) >= this.主表.pageCount && this.主表.pageCount > 0)
             {
-                this.页码.Value = this.主表.pageCount.ToString();
+                this.页码.Value = (this.主表.pageCount - 1).ToString();
                 this.主表.page = Convert.ToInt16(this.页码.Value);
+                this.openDataTable();
             }
             if (this.主表.pageCount <= 1)
             {

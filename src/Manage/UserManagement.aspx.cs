@@ -144,10 +144,11 @@ namespace 人力资源管理
             主表.pagesize = System.Convert.ToInt16(每页行数.Text);
             主表.page = System.Convert.ToInt16(页码.Value);
             openDataTable();
-            if (System.Convert.ToInt16(页码.Value) > 主表.pageCount)
+            if (System.Convert.ToInt16(页码.Value) >= 主表.pageCount && 主表.pageCount > 0)
             {
-                页码.Value = 主表.pageCount.ToString();
+                页码.Value = (主表.pageCount - 1).ToString();
                 主表.page = System.Convert.ToInt16(页码.Value);
+                openDataTable();
             }
             if (主表.pageCount <= 1)
             {
