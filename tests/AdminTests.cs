@@ -9,34 +9,6 @@ public class AdminTests
     static string Q(string sql) => Site.Sql(sql).FirstOrDefault();
     static List<string> Col(string page, string name) => Browser.Fields(page).Where(f => f.Item1 == name).Select(f => f.Item2).ToList();
 
-    // the page's form with the n-th (n < 0: counted from the end) field of that name set, and a button added
-    static List<(string, string)> Form(string page, string button, params (string name, int n, string value)[] set)
-    {
-        var f = Browser.Fields(page);
-        foreach (var (name, n, value) in set)
-        {
-            var at = f.Select((x, i) => (x.Item1, i)).Where(x => x.Item1 == name).Select(x => x.i).ToList();
-            f[at[n < 0 ? at.Count + n : n]] = (name, value);
-        }
-        f.Add((button, "x"));
-        return f;
-    }
-
-    Browser Login(string user, string password)
-    {
-        var b = site.Browser();
-        b.Http.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0");
-        b.Login(user, password);
-        return b;
-    }
-
-    static void AssertExcel(Browser b, string page, params string[] cells)
-    {
-        Assert.Equal("application/vnd.ms-excel", b.Last.Content.Headers.ContentType.MediaType);
-        Assert.Equal("attachment", b.Last.Content.Headers.ContentDisposition.DispositionType);
-        foreach (var c in cells) Assert.Contains("<td>" + c + "</td>", page);
-    }
-
     [Theory]
     [InlineData("Manage/UserManagement.aspx", "甲", "910")]
     [InlineData("用户管理.aspx", "乙", "920")]
@@ -45,7 +17,7 @@ public class AdminTests
         string dept = "用户部" + t;
         Site.Sql($"INSERT INTO 系统_部门 (部门名称,部门编码) VALUES ('{dept}','{code}');" + string.Concat(Enumerable.Range(0, 11).Select(i =>
             $"INSERT INTO 系统_用户 (用户名称,用户编码,用户级别,部门名称,部门编码) VALUES ('{t}{i:D2}','{t}{i:D2}','普通用户','{dept}','{code}');")));
-        var b = Login("admin", "admin");
+        var b = site.Login("admin", "admin");
         string p = b.Post(url, b.Get(url), ("S_部门", dept), ("每页行数", "10"), ("Button1", "保存"));
         Assert.Equal(10, Col(p, "_用户名称").Count);
         p = b.Post(url, p, ("Button6", "下页"));
@@ -53,10 +25,10 @@ public class AdminTests
         p = b.Post(url, p, ("关键字值", t + "10"), ("Button3", "删除")); // the last page's last row: back to the page before
         Assert.Equal(("0", 10), (Browser.Field(p, "页码"), Col(p, "_用户名称").Count));
         p = b.Post(url, p, ("Button2", "新增"));
-        p = b.Post(url, Form(p, "Button5", ("_用户名称", -1, t + "新"), ("_用户编码", -1, t + "11"), ("_用户级别", -1, "超级用户"), ("_姓名", -1, "新人")));
+        p = b.Post(url, Browser.Form(p, ("Button5", "x"), ("_用户名称", -1, t + "新"), ("_用户编码", -1, t + "11"), ("_用户级别", -1, "超级用户"), ("_姓名", -1, "新人")));
         Assert.Equal($"超级用户|0|{dept}|{code}|新人", Q($"SELECT 用户级别,用户标识,部门名称,部门编码,姓名 FROM 系统_用户 WHERE 用户名称='{t}新';"));
         Assert.Equal(t + "00", Col(p, "_用户名称")[0]);
-        var f = Form(p, "Button9", ("_电话", 0, "123"));
+        var f = Browser.Form(p, ("Button9", "x"), ("_电话", 0, "123"));
         f.Add(("_用户标识", t + "01"));
         p = b.Post(url, f);
         Assert.Equal("123|0", Q($"SELECT 电话,用户标识 FROM 系统_用户 WHERE 用户名称='{t}00';"));
@@ -67,7 +39,7 @@ public class AdminTests
         p = b.Post(url, p, ("每页行数", "20"), ("Button1", "保存"));
         Assert.Equal(10, Col(p, "_用户名称").Count);
         Assert.Equal("20", Browser.Field(b.Get(url), "每页行数"));
-        AssertExcel(b, b.Post(url, p, ("Button8", "导出 Excel")), t + "新", t + "09");
+        b.AssertExcel(b.Post(url, p, ("Button8", "导出 Excel")), $"<td>{t}新</td>", $"<td>{t}09</td>");
     }
 
     [Theory]
@@ -76,17 +48,17 @@ public class AdminTests
     public void DepartmentsAreAddedEditedPagedDeletedAndExported(string url, string t)
     {
         Site.Sql(string.Concat(Enumerable.Range(0, 11).Select(i => $"INSERT INTO 系统_部门 (部门名称,部门编码) VALUES ('{t}部{i:D2}','{t}{i:D2}');")));
-        var b = Login("admin", "admin");
+        var b = site.Login("admin", "admin");
         string p = b.Post(url, b.Post(url, b.Get(url), ("每页行数", "10"), ("Button1", "保存")), ("Button6", "下页"));
         Assert.Equal(Q("SELECT 部门名称 FROM 系统_部门 ORDER BY 部门编码 LIMIT 1 OFFSET 10;"), Col(p, "_部门名称")[0]);
         p = b.Post(url, b.Post(url, p, ("每页行数", "50"), ("Button1", "保存")), ("Button2", "新增"));
-        p = b.Post(url, Form(p, "Button9", ("_部门名称", -1, t + "新部"), ("_部门编码", -1, t + "99"), ("_员工人数", -1, "7")));
+        p = b.Post(url, Browser.Form(p, ("Button9", "x"), ("_部门名称", -1, t + "新部"), ("_部门编码", -1, t + "99"), ("_员工人数", -1, "7")));
         Assert.Equal("7", Q($"SELECT CAST(员工人数 AS INT) FROM 系统_部门 WHERE 部门名称='{t}新部';"));
-        p = b.Post(url, Form(p, "Button9", ("_负责人", Col(p, "_部门名称").IndexOf(t + "新部"), "老王")));
+        p = b.Post(url, Browser.Form(p, ("Button9", "x"), ("_负责人", Col(p, "_部门名称").IndexOf(t + "新部"), "老王")));
         Assert.Equal("老王", Q($"SELECT 负责人 FROM 系统_部门 WHERE 部门名称='{t}新部';"));
         b.Post(url, p, ("关键字值", t + "部00"), ("Button3", "删除"));
         Assert.Equal("0", Q($"SELECT count(*) FROM 系统_部门 WHERE 部门名称='{t}部00';"));
-        AssertExcel(b, b.Post(url, p, ("Button8", "导出 Excel")), t + "新部", "老王");
+        b.AssertExcel(b.Post(url, p, ("Button8", "导出 Excel")), $"<td>{t}新部</td>", "<td>老王</td>");
     }
 
     [Theory]
@@ -95,27 +67,27 @@ public class AdminTests
     public void LevelsAreAddedEditedPagedDeletedAndExported(string url, string t)
     {
         Site.Sql(string.Concat(Enumerable.Range(0, 10).Select(i => $"INSERT INTO 系统_级别 (用户级别,说明) VALUES ('{t}级{i}','');")));
-        var b = Login("admin", "admin");
+        var b = site.Login("admin", "admin");
         string p = b.Post(url, b.Post(url, b.Get(url), ("每页行数", "10"), ("Button1", "查看")), ("Button6", "下页"));
         Assert.Equal(Q("SELECT ID FROM 系统_级别 LIMIT 1 OFFSET 10;"), Col(p, "_ID")[0]);
-        p = b.Post(url, Form(b.Post(url, p, ("Button2", "新增")), "Button9", ("_用户级别", -1, t + "新级"), ("_说明", -1, "新")));
+        p = b.Post(url, Browser.Form(b.Post(url, p, ("Button2", "新增")), ("Button9", "x"), ("_用户级别", -1, t + "新级"), ("_说明", -1, "新")));
         Assert.Equal("新", Q($"SELECT 说明 FROM 系统_级别 WHERE 用户级别='{t}新级';"));
-        p = b.Post(url, Form(p, "Button9", ("_说明", -1, "改")));
+        p = b.Post(url, Browser.Form(p, ("Button9", "x"), ("_说明", -1, "改")));
         Assert.Equal("改", Q($"SELECT 说明 FROM 系统_级别 WHERE 用户级别='{t}新级';"));
         b.Post(url, p, ("关键字值", Q($"SELECT ID FROM 系统_级别 WHERE 用户级别='{t}级0';")), ("Button3", "删除"));
         Assert.Equal("0", Q($"SELECT count(*) FROM 系统_级别 WHERE 用户级别='{t}级0';"));
-        AssertExcel(b, b.Post(url, p, ("Button8", "导出 Excel")), t + "新级", "改");
+        b.AssertExcel(b.Post(url, p, ("Button8", "导出 Excel")), $"<td>{t}新级</td>", "<td>改</td>");
     }
 
     [Fact]
     public void GrantingAModuleToAUserOrALevelOpensThatPage()
     {
         Site.Sql("INSERT INTO 系统_用户 (用户名称,用户密码,用户级别,部门名称,部门编码) VALUES ('授权甲','pw','授权级甲','办公室','001'),('授权乙','pw','授权级乙','办公室','001');INSERT INTO 系统_级别 (用户级别) VALUES ('授权级乙');");
-        var admin = Login("admin", "admin");
+        var admin = site.Login("admin", "admin");
         string u = "Manage/UserLimitList.aspx?UserName=" + Uri.EscapeDataString("授权甲");
         string p = admin.Post(u, admin.Get(u), ("check", "工资表查询"), ("Button3", "保存"));
         Assert.Contains("授权甲的用户权限已经保存", p);
-        var a = Login("授权甲", "pw");
+        var a = site.Login("授权甲", "pw");
         Assert.Contains("缺少访问权限", a.Get("修改密码.aspx"));
         admin.Post(u, p, ("check", "工资表查询"), ("check", "修改密码"), ("Button3", "保存"));
         Assert.Equal(new[] { "修改密码|admin", "工资表查询|admin" }, Site.Sql("SELECT 模块名称,授权人 FROM 系统_权限 WHERE 用户名称='授权甲' ORDER BY 模块名称;"));
@@ -125,7 +97,7 @@ public class AdminTests
         string l = "Manage/ClassLimitList.aspx?UserClass=" + Uri.EscapeDataString("授权级乙");
         Assert.Contains("\"" + l.Substring(7) + "\"", list);
         Assert.Contains("checked", admin.Post(l, admin.Get(l), ("check", "修改密码"), ("Button3", "保存")));
-        Assert.Equal("授权乙", Browser.Field(Login("授权乙", "pw").Get("修改密码.aspx"), "TextBox1"));
+        Assert.Equal("授权乙", Browser.Field(site.Login("授权乙", "pw").Get("修改密码.aspx"), "TextBox1"));
     }
 
     [Theory]
@@ -134,7 +106,7 @@ public class AdminTests
     public void PasswordIsChangedGivenTheOldOneAndTheNewOneTwice(string url, string name)
     {
         Site.Sql($"INSERT INTO 系统_用户 (用户名称,用户密码,用户级别,部门名称,部门编码) VALUES ('{name}','old','超级用户','办公室','001');");
-        var b = Login(name, "old");
+        var b = site.Login(name, "old");
         string p = b.Get(url);
         Assert.Contains("输入的密码不一致", b.Post(url, p, ("TextBox2", "old"), ("TextBox3", "a"), ("TextBox4", "b"), ("Button1", "确定")));
         Assert.Contains("请输入正确的原密码", b.Post(url, p, ("TextBox2", "bad"), ("TextBox3", "new"), ("TextBox4", "new"), ("Button1", "确定")));
@@ -147,7 +119,7 @@ public class AdminTests
     public void ProfileIsSaved()
     {
         Site.Sql("INSERT INTO 系统_用户 (用户名称,用户密码,用户级别,部门名称,部门编码) VALUES ('资料甲','pw','超级用户','办公室','001');");
-        var b = Login("资料甲", "pw");
+        var b = site.Login("资料甲", "pw");
         string p = b.Get("Account/UserInfo.aspx");
         Assert.Equal("资料甲", Browser.Field(p, "TextBox1"));
         p = b.Post("Account/UserInfo.aspx", p, ("TextBox2", "张三"), ("性别", "RadioButton2"), ("TextBox3", "1990.05.06"), ("TextBox7", "010-1"), ("Button1", "保存"));
@@ -161,7 +133,7 @@ public class AdminTests
     {
         Site.Sql("INSERT INTO 系统_用户 (用户名称,用户密码,用户级别,部门名称,部门编码) VALUES ('受限甲','pw','受限级','办公室','001');" +
             "INSERT INTO 系统_权限 (系统标识,用户名称,模块名称) VALUES ('RK_3Q516YHW2','受限甲','用户使用说明');");
-        var b = Login("受限甲", "pw");
+        var b = site.Login("受限甲", "pw");
         foreach (var u in new[] { "Manage/UserManagement.aspx", "用户管理.aspx", "Manage/BranchManagement.aspx", "部门管理.aspx", "Manage/ClassManagement.aspx", "级别管理.aspx",
             "Manage/UserLimit.aspx", "Manage/UserLimitList.aspx?UserName=admin", "Manage/ClassLimitList.aspx?UserClass=x", "Manage/UserManagement_xls.aspx?SQL=select * from 系统_用户",
             "用户管理_xls.aspx?SQL=select * from 系统_用户", "Manage/BranchManagement_xls.aspx?SQL=select * from 系统_部门", "部门管理_xls.aspx?SQL=select * from 系统_部门",
@@ -172,7 +144,7 @@ public class AdminTests
             Assert.DoesNotContain("admin", p);
             Assert.Equal("text/html", b.Last.Content.Headers.ContentType.MediaType);
         }
-        b.Post("Manage/UserManagement.aspx", Login("admin", "admin").Get("Manage/UserManagement.aspx"), ("关键字值", "受限甲"), ("Button3", "删除"));
+        b.Post("Manage/UserManagement.aspx", site.Login("admin", "admin").Get("Manage/UserManagement.aspx"), ("关键字值", "受限甲"), ("Button3", "删除"));
         Assert.Equal("1", Q("SELECT count(*) FROM 系统_用户 WHERE 用户名称='受限甲';"));
     }
 }

@@ -26,9 +26,7 @@ public class FilesMailTests
 
     Browser As(string user)
     {
-        var b = site.Browser();
-        b.Http.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0 Chrome/120"); // the downloads read the user agent
-        b.Login(user, user == "admin" ? "admin" : "pw");
+        var b = site.Login(user, user == "admin" ? "admin" : "pw");
         b.Get("Menu/SubMenu.aspx"); // a menu page sets Session pageTitle, which the attachment handlers check
         return b;
     }

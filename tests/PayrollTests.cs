@@ -6,49 +6,24 @@ public class PayrollTests
     readonly Site site;
     public PayrollTests(Site site) { this.site = site; }
 
-    Browser As(string user, string password)
-    {
-        var b = site.Browser();
-        b.Http.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0"); // the exports read the browser's name
-        b.Login(user, password);
-        return b;
-    }
-
-    // the page's form with the i-th field of a name set, posted with the button
-    static List<(string, string)> Form(string page, (string, string) button, params (string, int, string)[] set)
-    {
-        var f = Browser.Fields(page);
-        foreach (var (name, i, value) in set)
-            f[f.Select((x, k) => (x.Item1, k)).Where(x => x.Item1 == name).ElementAt(i).k] = (name, value);
-        f.Add(button);
-        return f;
-    }
-
     static readonly (string, string) 保存 = ("Button9", "保存");
-
-    static void AssertExcel(Browser b, string page, params string[] has)
-    {
-        Assert.Equal("application/vnd.ms-excel", b.Last.Content.Headers.ContentType.MediaType);
-        Assert.Equal("attachment", b.Last.Content.Headers.ContentDisposition.DispositionType);
-        foreach (string s in has) Assert.Contains(s, page);
-    }
 
     [Fact]
     public void StandardWagesAddRefuseDuplicateEditDeleteExportPrint()
     {
         Site.Sql("INSERT INTO 人事档案 (编号,部门,姓名,基本工资) VALUES ('BZ01','薪资甲部','周一',3000);");
-        var b = As("admin", "admin");
+        var b = site.Login("admin", "admin");
         const string p = "标准工资管理.aspx";
         string page = b.Post(p, b.Get(p), ("S_部门", "薪资甲部"), ("Button1", "查询"));
         Assert.Contains("value=\"BZ01\"", page);
         page = b.Post(p, page, ("Button2", "增加"));
-        page = b.Post(p, Form(page, 保存, ("_编号", 1, "BZ01"), ("_姓名", 1, "重号")));
+        page = b.Post(p, Browser.Form(page, 保存, ("_编号", 1, "BZ01"), ("_姓名", 1, "重号")));
         Assert.Contains("不允许输入重复的关键字 ！", page);
         Assert.Equal("周一", Site.Sql("SELECT 姓名 FROM 人事档案 WHERE 编号='BZ01';")[0]);
-        page = b.Post(p, Form(page, 保存, ("_编号", 1, "BZ02"), ("_姓名", 1, "吴二"), ("_基本工资", 1, "2500"), ("_基本工资", 0, "3300")));
+        page = b.Post(p, Browser.Form(page, 保存, ("_编号", 1, "BZ02"), ("_姓名", 1, "吴二"), ("_基本工资", 1, "2500"), ("_基本工资", 0, "3300")));
         Assert.Equal(new[] { "BZ01|薪资甲部|周一|3300.0", "BZ02|薪资甲部|吴二|2500.0" },
             Site.Sql("SELECT 编号,部门,姓名,基本工资 FROM 人事档案 WHERE 部门='薪资甲部' ORDER BY 编号;"));
-        AssertExcel(b, b.Post(p, page, ("Button8", "导出Excel")), "薪资甲部", "吴二", "3300");
+        b.AssertExcel(b.Post(p, page, ("Button8", "导出Excel")), "薪资甲部", "吴二", "3300");
         Assert.Contains("window.open(\"标准工资管理_rpt.aspx\")", b.Post(p, page, ("Button10", "打印")));
         string report = b.Get("标准工资管理_rpt.aspx");
         Assert.Contains("<td>周一</td><td>3300</td>", report);
@@ -61,22 +36,22 @@ public class PayrollTests
     public void PayrollAddsRowsToTheChosenMonthEditsDeletesExportsAndPrints()
     {
         Site.Sql("INSERT INTO 工资表 (编号,姓名,实发合计,年,月) VALUES ('GZ00','别月',100,2027,6);");
-        var b = As("admin", "admin");
+        var b = site.Login("admin", "admin");
         const string p = "工资表制作.aspx";
         string page = b.Post(p, b.Get(p), ("S_年份", "2027"), ("S_月份", "5"), ("Button1", "查询"));
         page = b.Post(p, page, ("Button2", "增加"));
         Assert.Equal("2027", Browser.Field(page, "_年"));
-        page = b.Post(p, Form(page, 保存, ("_编号", 0, "GZ01"), ("_姓名", 0, "甲"), ("_实发合计", 0, "1000")));
+        page = b.Post(p, Browser.Form(page, 保存, ("_编号", 0, "GZ01"), ("_姓名", 0, "甲"), ("_实发合计", 0, "1000")));
         page = b.Post(p, page, ("Button2", "增加"));
-        page = b.Post(p, Form(page, 保存, ("_编号", 1, "GZ02"), ("_姓名", 1, "乙"), ("_实发合计", 1, "2000")));
-        page = b.Post(p, Form(page, 保存, ("_实发合计", 0, "1500")));
+        page = b.Post(p, Browser.Form(page, 保存, ("_编号", 1, "GZ02"), ("_姓名", 1, "乙"), ("_实发合计", 1, "2000")));
+        page = b.Post(p, Browser.Form(page, 保存, ("_实发合计", 0, "1500")));
         string id = Site.Sql("SELECT ID FROM 工资表 WHERE 编号='GZ02';")[0];
         page = b.Post(p, page, ("关键字值", id), ("Button3", "删除"));
         Assert.Equal(new[] { "GZ01|甲|1500.0|2027|5", "GZ00|别月|100.0|2027|6" },
             Site.Sql("SELECT 编号,姓名,实发合计,年,月 FROM 工资表 WHERE 年=2027 ORDER BY 月;"));
         Assert.DoesNotContain("GZ02", page);
         string sheet = b.Post(p, page, ("Button8", "导出Excel"));
-        AssertExcel(b, sheet, "2027年5月", "GZ01");
+        b.AssertExcel(sheet, "2027年5月", "GZ01");
         Assert.DoesNotContain("GZ00", sheet);
         Assert.Contains("window.open(\"工资表制作_rpt.aspx\")", b.Post(p, page, ("Button10", "打印")));
         string report = b.Get("工资表制作_rpt.aspx");
@@ -88,7 +63,7 @@ public class PayrollTests
     public void DeletingTheOnlyRowOfTheLastPageShowsThePageBefore()
     {
         for (int i = 0; i < 11; i++) Site.Sql($"INSERT INTO 工资表 (编号,年,月) VALUES ('YD{i:D2}',2029,7);");
-        var b = As("admin", "admin");
+        var b = site.Login("admin", "admin");
         const string p = "工资表制作.aspx";
         string page = b.Post(p, b.Get(p), ("S_年份", "2029"), ("S_月份", "7"), ("Button1", "查询"));
         page = b.Post(p, page, ("Button7", "尾页"));
@@ -102,13 +77,13 @@ public class PayrollTests
     public void PayrollQueryListsExportsAndPrintsOnlyTheChosenMonth()
     {
         Site.Sql("INSERT INTO 工资表 (编号,姓名,年,月) VALUES ('CX01','一月',2028,1),('CX02','二月',2028,2);");
-        var b = As("admin", "admin");
+        var b = site.Login("admin", "admin");
         const string p = "工资表查询.aspx";
         string page = b.Post(p, b.Get(p), ("S_年份", "2028"), ("S_月份", "1"), ("Button1", "查询"));
         Assert.Contains("<td>CX01</td>", page);
         Assert.DoesNotContain("CX02", page);
         string sheet = b.Post(p, page, ("Button8", "导出Excel"));
-        AssertExcel(b, sheet, "CX01");
+        b.AssertExcel(sheet, "CX01");
         Assert.DoesNotContain("CX02", sheet);
         Assert.Contains("window.open(\"工资表查询_rpt.aspx\")", b.Post(p, page, ("Button10", "打印")));
         string report = b.Get("工资表查询_rpt.aspx");
@@ -121,7 +96,7 @@ public class PayrollTests
     {
         Site.Sql("INSERT INTO 人事档案 (编号,部门,姓名,基本工资) VALUES ('YG01','员工甲部','郑九',4000),('YG02','员工乙部','郑九',4500);" +
                  "INSERT INTO 工资表 (编号,姓名,实发合计,年,月) VALUES ('YG01','郑九',3,2025,3),('YG01','郑九',1,2024,11),('YG01','郑九',2,2025,1),('YG02','郑九',9,2025,2);");
-        var b = As("admin", "admin");
+        var b = site.Login("admin", "admin");
         const string p = "员工工资查询.aspx";
         string page = b.Post(p, b.Get(p), ("S_姓名", "郑九"), ("Button1", "查询"));
         Assert.Equal("YG01", Browser.Field(page, "_编号"));
@@ -144,9 +119,9 @@ public class PayrollTests
     {
         Site.Sql("INSERT INTO 系统_用户 (用户名称,用户密码,用户级别,用户标识,部门名称,部门编码,尝试次数) VALUES ('工资查询员','pw','普通用户',0,'办公室','001',0);" +
                  "INSERT INTO 系统_权限 (系统标识,用户名称,模块名称) VALUES ('RK_3Q516YHW2','工资查询员','工资表查询');");
-        var b = As("工资查询员", "pw");
+        var b = site.Login("工资查询员", "pw");
         string page = b.Get("工资表查询.aspx");
-        AssertExcel(b, b.Post("工资表查询.aspx", page, ("Button8", "导出Excel")));
+        b.AssertExcel(b.Post("工资表查询.aspx", page, ("Button8", "导出Excel")));
         Assert.Contains("缺少访问权限", b.Get("工资表制作.aspx"));
         Assert.Contains("缺少访问权限", b.Get("工资表制作_xls.aspx"));
     }

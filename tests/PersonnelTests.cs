@@ -9,16 +9,8 @@ public class PersonnelTests
     readonly Site site;
     public PersonnelTests(Site site) { this.site = site; }
 
-    // Dates are written the way the program stores them, so that its UPDATE finds the row.
     static void Person(string no, string dept, string name, string extra = "") =>
         Site.Sql($"INSERT INTO 人事档案 (编号,部门,姓名,性别,出生日期,婚否,基本工资) VALUES ('{no}','{dept}','{name}','男','1980-01-02 00:00:00',1,1000);{extra}");
-
-    Browser Admin()
-    {
-        var b = site.Browser();
-        b.Login("admin", "admin");
-        return b;
-    }
 
     // GET the page and choose the department with 查询.
     static string Open(Browser b, string path, string dept) => b.Post(path, b.Get(path), ("S_部门", dept), ("Button1", "查询"));
@@ -59,7 +51,7 @@ public class PersonnelTests
     public void EditAndSaveAPerson()
     {
         Person("T4E1", "修改部", "改前");
-        var b = Admin();
+        var b = site.Login("admin", "admin");
         string page = Open(b, "人事档案修改.aspx", "修改部");
         Assert.Equal("T4E1", Browser.Field(page, "_编号"));
         Assert.Equal("1980.01.02", Browser.Field(page, "_出生日期"));
@@ -73,7 +65,7 @@ public class PersonnelTests
     public void UploadAPhotoServeItAndRemoveIt()
     {
         Person("T4P1", "照片部", "有照片");
-        var b = Admin();
+        var b = site.Login("admin", "admin");
         string page = Open(b, "人事档案修改.aspx", "照片部");
         var photo = Enumerable.Range(0, 700).Select(i => (byte)(i * 7)).ToArray();
         page = PostMultipart(b, "人事档案修改.aspx", page, ("_照片1", photo), ("_姓名", "有照片甲"), ("Button2", "修改"));
@@ -96,7 +88,7 @@ public class PersonnelTests
     {
         Person("T4D1", "删除部", "留下");
         Person("T4D2", "删除部", "删去");
-        var b = Admin();
+        var b = site.Login("admin", "admin");
         string page = b.Post("人事档案修改.aspx", Open(b, "人事档案修改.aspx", "删除部"), ("Button7", "末记录"));
         Assert.Equal("T4D2", Browser.Field(page, "_编号"));
         page = b.Post("人事档案修改.aspx", page, ("Button3", "删除"));
@@ -111,7 +103,7 @@ public class PersonnelTests
         Person("T4S1", "步进部", "一");
         Person("T4S2", "步进部", "二");
         Person("T4S3", "步进部", "三");
-        var b = Admin();
+        var b = site.Login("admin", "admin");
         string page = Open(b, "人事档案修改.aspx", "步进部");
         Assert.Equal("T4S1", Browser.Field(page, "_编号"));
         Assert.True(Disabled(page, "Button4") && Disabled(page, "Button5") && !Disabled(page, "Button6"));
@@ -132,7 +124,7 @@ public class PersonnelTests
     {
         Person("T4Q1", "查询甲部", "查询同名");
         Person("T4Q2", "查询乙部", "查询同名");
-        var b = Admin();
+        var b = site.Login("admin", "admin");
         string page = b.Post("人事档案查询.aspx", b.Get("人事档案查询.aspx"), ("S_姓名", "查询同名"), ("Button1", "查询"));
         Assert.Equal("T4Q1", Browser.Field(page, "_编号"));
         Assert.Equal("男", Browser.Field(page, "_性别"));
@@ -152,7 +144,7 @@ public class PersonnelTests
     public void AddSaveAndRemoveWorkHistoryRows()
     {
         Person("T4W1", "简历部", "有简历");
-        var b = Admin();
+        var b = site.Login("admin", "admin");
         const string path = "人事档案之工作简历.aspx";
         string page = Open(b, path, "简历部");
         page = b.Post(path, page, ("Button8", "增加"));
@@ -180,7 +172,7 @@ public class PersonnelTests
     public void ReportsShowThePerson()
     {
         Person("T4R1", "报表部", "报表人", "INSERT INTO 工作简历 (编号,工作单位,入职日期,认证) VALUES ('T4R1','报表单位','1999-09-09 00:00:00',1);");
-        var b = Admin();
+        var b = site.Login("admin", "admin");
         string page = b.Post("人事档案修改.aspx", Open(b, "人事档案修改.aspx", "报表部"), ("Button10", "打印"));
         Assert.Contains("window.open(\"人事档案修改_rpt.aspx\")", page);
         Assert.Contains("<td>报表人</td>", b.Get("人事档案修改_rpt.aspx"));

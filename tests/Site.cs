@@ -49,6 +49,13 @@ public sealed class Site : IDisposable
 
     public Browser Browser() => new Browser(Base);
 
+    public Browser Login(string user, string password)
+    {
+        var b = Browser();
+        b.Login(user, password);
+        return b;
+    }
+
     public void Dispose()
     {
         try { Process.Start("kill", $"-TERM -- -{server.Id}").WaitForExit(); } catch { }
@@ -67,6 +74,7 @@ public sealed class Browser
     public Browser(string baseUrl)
     {
         Http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(baseUrl) };
+        Http.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0"); // as a browser does: the downloads read it
     }
 
     public string Get(string path)
@@ -122,6 +130,26 @@ public sealed class Browser
             }
         }
         return fields;
+    }
+
+    // The page's fields with the n-th (n < 0: counted from the end) field of a name set, and the button added.
+    public static List<(string, string)> Form(string page, (string, string) button, params (string name, int n, string value)[] set)
+    {
+        var f = Fields(page);
+        foreach (var (name, n, value) in set)
+        {
+            var at = f.Select((x, i) => (x.Item1, i)).Where(x => x.Item1 == name).Select(x => x.i).ToList();
+            f[at[n < 0 ? at.Count + n : n]] = (name, value);
+        }
+        f.Add(button);
+        return f;
+    }
+
+    public void AssertExcel(string page, params string[] has)
+    {
+        Assert.Equal("application/vnd.ms-excel", Last.Content.Headers.ContentType.MediaType);
+        Assert.Equal("attachment", Last.Content.Headers.ContentDisposition.DispositionType);
+        foreach (string s in has) Assert.Contains(s, page);
     }
 
     public static string Field(string page, string name) => Fields(page).Where(f => f.Item1 == name).Select(f => f.Item2).FirstOrDefault();
