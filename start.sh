@@ -31,6 +31,8 @@ http {
     listen 127.0.0.1:$PORT;
     root $SITE;
     index Default.aspx;
+    charset utf-8;
+    location ~* ^/(App_Data|bin)/ { return 404; }
     location / {
       fastcgi_pass unix:$RUN/mono.sock;
       include /etc/nginx/fastcgi_params;

@@ -143,6 +143,7 @@ public class AdminTests
             Assert.Contains("只有超级用户才能使用此功能", p);
             Assert.DoesNotContain("admin", p);
             Assert.Equal("text/html", b.Last.Content.Headers.ContentType.MediaType);
+            Assert.Equal("utf-8", b.Last.Content.Headers.ContentType.CharSet);
         }
         b.Post("Manage/UserManagement.aspx", site.Login("admin", "admin").Get("Manage/UserManagement.aspx"), ("关键字值", "受限甲"), ("Button3", "删除"));
         Assert.Equal("1", Q("SELECT count(*) FROM 系统_用户 WHERE 用户名称='受限甲';"));

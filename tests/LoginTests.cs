@@ -53,6 +53,11 @@ public class LoginTests
         Assert.Contains("用户名称不能为空", b.Login("", "admin"));
         User("停用用户", "超级用户", 1);
         Assert.Contains("请输入正确的用户名和密码", b.Login("停用用户", "pw"));
+        foreach (string u in new[] { "App_Data/hr.db", "bin/人力资源管理.dll" })
+        {
+            b.Get(u);
+            Assert.False(b.Last.IsSuccessStatusCode, u);
+        }
     }
 
     [Fact]
