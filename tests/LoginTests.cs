@@ -18,6 +18,8 @@ public class LoginTests
         Assert.EndsWith("/Menu/MainMenu.aspx", b.Last.RequestMessage.RequestUri.AbsolutePath);
         Assert.Contains("SubMenu1.aspx", page);
         Assert.Contains("登录", Site.Sql("SELECT 操作 FROM 系统_日志 WHERE 用户名称='admin';")[0]);
+        b.Get("Default.aspx"); // 退出
+        Assert.DoesNotContain("admin", b.Get("Menu/MainMenu.aspx"));
     }
 
     [Fact]

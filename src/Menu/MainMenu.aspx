@@ -1,4 +1,5 @@
 <%@ Page Language="C#" %>
+<% if (Session["login"] == null || Session["login"].ToString() != "true") { Response.Write("<script>top.location.href='../Default.aspx'</script>"); Response.End(); } %>
 <!DOCTYPE html>
 <html>
 <head><meta charset="utf-8" /><title>人力资源管理</title></head>
