@@ -16,7 +16,7 @@
 <tr data-key="<%: r["用户名称"] %>" onclick="选择行(this, this.getAttribute('data-key'))">
 <td><input name="_用户名称" value="<%: r["用户名称"] %>" /></td>
 <td><input name="_用户编码" value="<%: r["用户编码"] %>" /></td>
-<td><select name="_用户级别"><% foreach (System.Data.DataRow j in 级别表.Rows) { %><option<%= j["用户级别"].ToString() == r["用户级别"].ToString() ? " selected" : "" %>><%: j["用户级别"] %></option><% } %></select></td>
+<td><select name="_用户级别"><option<%= r["用户级别"].ToString() == "" ? " selected" : "" %>></option><% foreach (System.Data.DataRow j in 级别表.Rows) { %><option<%= j["用户级别"].ToString() == r["用户级别"].ToString() ? " selected" : "" %>><%: j["用户级别"] %></option><% } %></select></td>
 <td><input name="_用户说明" value="<%: r["用户说明"] %>" /></td>
 <td><input type="checkbox" name="_用户标识" value="<%: r["用户名称"] %>"<%= r["用户标识"].ToString() == "1" ? " checked" : "" %> /></td>
 <td><input name="_姓名" value="<%: r["姓名"] %>" /></td>

@@ -16,7 +16,7 @@ public class AdminTests
     {
         string dept = "用户部" + t;
         Site.Sql($"INSERT INTO 系统_部门 (部门名称,部门编码) VALUES ('{dept}','{code}');" + string.Concat(Enumerable.Range(0, 11).Select(i =>
-            $"INSERT INTO 系统_用户 (用户名称,用户编码,用户级别,部门名称,部门编码) VALUES ('{t}{i:D2}','{t}{i:D2}','普通用户','{dept}','{code}');")));
+            $"INSERT INTO 系统_用户 (用户名称,用户编码,用户级别,部门名称,部门编码) VALUES ('{t}{i:D2}','{t}{i:D2}','{(i == 0 ? "" : "普通用户")}','{dept}','{code}');")));
         var b = site.Login("admin", "admin");
         string p = b.Post(url, b.Get(url), ("S_部门", dept), ("每页行数", "10"), ("Button1", "保存"));
         Assert.Equal(10, Col(p, "_用户名称").Count);
@@ -31,7 +31,7 @@ public class AdminTests
         var f = Browser.Form(p, ("Button9", "x"), ("_电话", 0, "123"));
         f.Add(("_用户标识", t + "01"));
         p = b.Post(url, f);
-        Assert.Equal("123|0", Q($"SELECT 电话,用户标识 FROM 系统_用户 WHERE 用户名称='{t}00';"));
+        Assert.Equal("123|0|", Q($"SELECT 电话,用户标识,用户级别 FROM 系统_用户 WHERE 用户名称='{t}00';")); // an empty level stays empty
         Assert.Equal("1", Q($"SELECT 用户标识 FROM 系统_用户 WHERE 用户名称='{t}01';"));
         p = b.Post(url, p, ("关键字值", t + "03"), ("Button3", "删除"));
         Assert.Equal("0", Q($"SELECT count(*) FROM 系统_用户 WHERE 用户名称='{t}03';"));
