@@ -873,6 +873,7 @@ namespace 人力资源管理
 
                 if (信息提示.Value != "")
                 {
+                    childTableRefresh("");
                     return;
                 }
 

@@ -158,6 +158,10 @@ public class PersonnelTests
         fields.Add(("Button2", "修改"));
         page = b.Post(path, fields);
         Assert.Contains("数据提交成功", Browser.Field(page, "信息提示"));
+        page = b.Post(path, page, ("_年龄", "abc"), ("Button2", "修改")); // refused: the rows stay for the next save
+        Assert.Contains("年龄", Browser.Field(page, "信息提示"));
+        page = b.Post(path, page, ("_年龄", "40"), ("Button2", "修改"));
+        Assert.Contains("数据提交成功", Browser.Field(page, "信息提示"));
         Assert.Equal(new[] { "甲单位|2001-01-01 00:00:00|0", "乙单位|2002-02-02 00:00:00|1" }, Site.Sql("SELECT 工作单位,入职日期,认证 FROM 工作简历 WHERE 编号='T4W1' ORDER BY ID;"));
 
         string first = Site.Sql("SELECT min(ID) FROM 工作简历 WHERE 编号='T4W1';")[0];
