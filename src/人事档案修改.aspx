@@ -38,7 +38,7 @@
 </table>
 <p>附件 <a href="#" onclick="window.open('Publics/FileUpload.aspx?Table=<%=加密(tableName)%>&Field=<%=加密("附件")%>&Key=<%=加密("编号")%>');return false;">上传</a>
 <a href="Publics/FileDownloadX.ashx?Table=<%=加密(tableName)%>&Field=<%=加密("附件")%>&Key=<%=加密("编号")%>">下载</a>
-<a href="Publics/FileManagement_annexX.ashx?Table=<%=加密(tableName)%>&Field=<%=加密("附件")%>&Key=<%=加密("编号")%>">删除</a></p>
+<a href="#" onclick="var x = new XMLHttpRequest(); x.open('GET', 'Publics/FileManagement_annexX.ashx?Table=<%=加密(tableName)%>&Field=<%=加密("附件")%>&Key=<%=加密("编号")%>'); x.send(); return false;">删除</a></p>
 <asp:HiddenField ID="页码" runat="server" />
 <asp:HiddenField ID="信息提示" runat="server" />
 <asp:HiddenField ID="H_照片1" runat="server" />
