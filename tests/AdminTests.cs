@@ -80,6 +80,14 @@ public class AdminTests
     }
 
     [Fact]
+    public void ManageExportsRunTheQueryOfTheirPageNotOneInTheAddress() // Manage/ only: the root twins are another issue's
+    {
+        var b = site.Login("admin", "admin");
+        foreach (var u in new[] { "Manage/UserManagement_xls.aspx", "Manage/BranchManagement_xls.aspx" })
+            Assert.DoesNotContain("<td>超级用户</td>", b.Get(u + "?SQL=select * from 系统_用户"));
+    }
+
+    [Fact]
     public void GrantingAModuleToAUserOrALevelOpensThatPage()
     {
         Site.Sql("INSERT INTO 系统_用户 (用户名称,用户密码,用户级别,部门名称,部门编码) VALUES ('授权甲','pw','授权级甲','办公室','001'),('授权乙','pw','授权级乙','办公室','001');INSERT INTO 系统_级别 (用户级别) VALUES ('授权级乙');");

@@ -200,7 +200,8 @@ namespace 人力资源管理
         {
             this.save();
             string sql = "select * from 系统_部门 order by 部门编码";
-            base.Response.Redirect("BranchManagement_xls.aspx?SQL=" + sql);
+            base.Session["sql"] = sql;
+            base.Response.Redirect("BranchManagement_xls.aspx");
         }
 
         protected void Button9_Click(object sender, EventArgs e)

@@ -251,7 +251,8 @@ namespace 人力资源管理
         {
             save();
             string SQLString = "SELECT * FROM 系统_用户 WHERE 部门名称='" + S_部门.Text.Replace("'", "''") + "' order by 用户编码";
-            Response.Redirect("UserManagement_xls.aspx?SQL=" + SQLString);
+            Session["sql"] = SQLString;
+            Response.Redirect("UserManagement_xls.aspx");
         }
         protected void Button9_Click(object sender, EventArgs e) //查询
         {

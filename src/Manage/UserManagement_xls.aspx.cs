@@ -54,7 +54,8 @@ namespace 人力资源管理
             m.日 = System.DateTime.Now.Day.ToString("D2");
             m.当前日期 = m.年 + "." + m.月 + "." + m.日;
 
-            string selStmt = Request.QueryString["SQL"];
+            if (Session["sql"] == null) return;
+            string selStmt = Session["sql"].ToString();
             主表.查询(selStmt);
 
             fileName = "UserManagement_" + m.年 + "_" + m.月 + "_" + m.日 + ".xls";
