@@ -88,6 +88,30 @@ public class AdminTests
     }
 
     [Fact]
+    public void ManageGridsSayWhenTheDatabaseRefusesAnEdit() // Manage/ only: the root twins are another issue's
+    {
+        // as SQL Server refuses a value longer than its nvarchar column
+        Site.Sql("INSERT INTO 系统_部门 (部门名称,部门编码) VALUES ('存败部','000');INSERT INTO 系统_用户 (用户名称,部门名称,部门编码) VALUES ('存败甲','存败部','000');" +
+            "CREATE TRIGGER 过长甲 BEFORE UPDATE ON 系统_用户 WHEN length(NEW.用户编码) > 20 BEGIN SELECT RAISE(ABORT, 'too long'); END;" +
+            "CREATE TRIGGER 过长乙 BEFORE UPDATE ON 系统_部门 WHEN length(NEW.负责人) > 20 BEGIN SELECT RAISE(ABORT, 'too long'); END;" +
+            "CREATE TRIGGER 过长丙 BEFORE UPDATE ON 系统_级别 WHEN length(NEW.说明) > 100 BEGIN SELECT RAISE(ABORT, 'too long'); END;");
+        try
+        {
+            var b = site.Login("admin", "admin");
+            string url = "Manage/UserManagement.aspx", p = b.Post(url, b.Get(url), ("S_部门", "存败部"), ("Button1", "保存"));
+            Assert.Contains("未能完成修改", b.Post(url, Browser.Form(p, ("Button9", "x"), ("_用户编码", 0, new string('1', 21)))));
+            url = "Manage/BranchManagement.aspx";
+            Assert.Contains("未能完成修改", b.Post(url, Browser.Form(b.Get(url), ("Button9", "x"), ("_负责人", 0, new string('王', 21)))));
+            url = "Manage/ClassManagement.aspx";
+            Assert.Contains("未能完成修改", b.Post(url, Browser.Form(b.Get(url), ("Button9", "x"), ("_说明", 0, new string('说', 101)))));
+        }
+        finally
+        {
+            Site.Sql("DROP TRIGGER 过长甲;DROP TRIGGER 过长乙;DROP TRIGGER 过长丙;");
+        }
+    }
+
+    [Fact]
     public void GrantingAModuleToAUserOrALevelOpensThatPage()
     {
         Site.Sql("INSERT INTO 系统_用户 (用户名称,用户密码,用户级别,部门名称,部门编码) VALUES ('授权甲','pw','授权级甲','办公室','001'),('授权乙','pw','授权级乙','办公室','001');INSERT INTO 系统_级别 (用户级别) VALUES ('授权级乙');");

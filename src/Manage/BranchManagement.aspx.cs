@@ -329,7 +329,10 @@ namespace 人力资源管理
                     catch
                     {
                     }
-                    this.主表.保存();
+                    if (this.主表.保存() == -1)
+                    {
+                        this.HiddenField1.Value = "未能完成修改 ！";
+                    }
                     this.主表.关闭();
                 }
                 this.主表.Clear();
