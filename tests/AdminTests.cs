@@ -130,6 +130,13 @@ public class AdminTests
         Assert.Contains("\"" + l.Substring(7) + "\"", list);
         Assert.Contains("checked", admin.Post(l, admin.Get(l), ("check", "修改密码"), ("Button3", "保存")));
         Assert.Equal("授权乙", Browser.Field(site.Login("授权乙", "pw").Get("修改密码.aspx"), "TextBox1"));
+
+        Site.Sql("CREATE TRIGGER 拒绝授权 BEFORE INSERT ON 系统_权限 WHEN NEW.用户名称='授权丙' OR NEW.用户级别='授权级丙' BEGIN SELECT RAISE(ABORT, 'refused'); END;");
+        u = "Manage/UserLimitList.aspx?UserName=" + Uri.EscapeDataString("授权丙");
+        l = "Manage/ClassLimitList.aspx?UserClass=" + Uri.EscapeDataString("授权级丙");
+        Assert.Contains("授权丙的用户权限未能保存", admin.Post(u, admin.Get(u), ("check", "修改密码"), ("Button3", "保存")));
+        Assert.Contains("授权级丙的用户权限未能保存", admin.Post(l, admin.Get(l), ("check", "修改密码"), ("Button3", "保存")));
+        Site.Sql("DROP TRIGGER 拒绝授权;");
     }
 
     [Theory]

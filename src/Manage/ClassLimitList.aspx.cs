@@ -81,8 +81,10 @@ namespace 人力资源管理
                         权限表.Rows.Add(dr);
                     }
                 }
-                权限表.保存();
-                信息提示.Value = TextBox1.Text + "的用户权限已经保存 ！"; 
+                if (权限表.保存() == -1)
+                { 信息提示.Value = TextBox1.Text + "的用户权限未能保存 ！"; }
+                else
+                { 信息提示.Value = TextBox1.Text + "的用户权限已经保存 ！"; }
             }
         }    
     }
