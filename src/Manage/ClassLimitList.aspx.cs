@@ -37,7 +37,7 @@ namespace 人力资源管理
                 }
                 else
                 {
-                    if (Request.QueryString["UserClass"] == "")
+                    if (string.IsNullOrEmpty(Request.QueryString["UserClass"]))
                     { 权限表.查询("select * from 系统_权限 where 系统标识='RK_3Q516YHW2' and 用户级别='" + TextBox1.Text.Replace("'", "''") + "'"); }
                     else
                     {
