@@ -47,6 +47,10 @@ namespace 人力资源管理
             {
                 this.count = -1;
             }
+            finally
+            {
+                this.数据连接.Close();
+            }
             return this.count;
         }
 

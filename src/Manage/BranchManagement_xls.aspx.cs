@@ -55,6 +55,7 @@ namespace 人力资源管理
             if (Session["sql"] == null) return;
             string selStmt = Session["sql"].ToString();
             主表.查询(selStmt);
+            主表.关闭();
 
             fileName = "BranchManagement_" + m.年 + "_" + m.月 + "_" + m.日 + ".xls";
             //字符编码

@@ -42,6 +42,7 @@ namespace 人力资源管理
             catch
             {
                 this.count = -1;
+                数据连接.Close();
             }
             return count;
         }
@@ -55,14 +56,14 @@ namespace 人力资源管理
             try
             {
                 数据连接.Open();
-                // Appends rows without clearing, so calling it twice duplicates the rows. The
-                // connection is closed only when the query succeeds.
+                // Appends rows without clearing, so calling it twice duplicates the rows.
                 this.count = 数据适配器.Fill(this);
                 数据连接.Close();
             }
             catch
             {
                 this.count = -1;
+                数据连接.Close();
             }
             return count;
         }
@@ -83,6 +84,10 @@ namespace 人力资源管理
             {
                 this.count = -1;
             }
+            finally
+            {
+                数据连接.Close();
+            }
             return count;
         }
 
@@ -99,6 +104,7 @@ namespace 人力资源管理
             }
             catch
             {
+                关闭();
                 return -1;
             }
         }

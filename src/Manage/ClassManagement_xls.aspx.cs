@@ -40,6 +40,7 @@ namespace 人力资源管理
                 if (Session["sql"] == null) return;
                 string selectCmd = Session["sql"].ToString();
                 主表.查询(selectCmd);
+                主表.关闭();
 
                 fileName = "ClassManagement_" + m.年 + "_" + m.月 + "_" + m.日 + ".xls";
                 String UserAgent = Request.ServerVariables["http_user_agent"].ToLower();

@@ -43,6 +43,7 @@ namespace 人力资源管理
             catch
             {
                 this.count = -1;
+                数据连接.Close();
             }
             return count;
         }
@@ -64,6 +65,7 @@ namespace 人力资源管理
             catch
             {
                 this.count = -1;
+                数据连接.Close();
             }
             return count;
         }
@@ -84,6 +86,10 @@ namespace 人力资源管理
             {
                 this.count = -1;
             }
+            finally
+            {
+                数据连接.Close();
+            }
             return count;
         }
 
@@ -100,6 +106,7 @@ namespace 人力资源管理
             }
             catch
             {
+                关闭();
                 return -1;
             }
         }

@@ -57,6 +57,7 @@ namespace 人力资源管理
             catch
             {
                 count = -1;
+                数据连接.Close();
             }
             return count;
         }
@@ -77,6 +78,7 @@ namespace 人力资源管理
             catch
             {
                 count = -1;
+                数据连接.Close();
             }
             return count;
         }
@@ -132,6 +134,7 @@ namespace 人力资源管理
             catch
             {
                 count = -1;
+                数据连接.Close();
             }
             return count;
 

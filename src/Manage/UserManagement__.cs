@@ -114,6 +114,10 @@ public class UserManagement_表 : DataTable {
                 {
                     this.count = -1;
                 }
+                finally
+                {
+                    数据连接.Close();
+                }
                 return count;
         }
         
