@@ -6,7 +6,7 @@
 <form id="form1" runat="server">
 <h1>用户权限管理</h1>
 <h2>部门</h2>
-<ul><% foreach (System.Data.DataRow r in 部门表.Rows) { %><li><%: r["部门名称"] %></li><% } %></ul>
+<ul><% for (int n = 0; n < 部门表.Rows.Count; n++) { %><li><a href="#" onclick="document.getElementById('页码').value='<%= n %>';document.forms[0].submit();return false;"><%: 部门表.Rows[n]["部门名称"] %></a></li><% } %></ul>
 <h2>用户</h2>
 <ul><% foreach (System.Data.DataRow r in 用户表.Rows) { %><li><a href="UserLimitList.aspx?UserName=<%: Uri.EscapeDataString(r["用户名称"].ToString()) %>"><%: r["用户名称"] %></a></li><% } %></ul>
 <h2>级别</h2>

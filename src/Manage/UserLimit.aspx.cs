@@ -27,7 +27,11 @@ namespace 人力资源管理
             {
                 Session["pageTitle"] = "";
                 部门表.查询("select 部门名称 from 系统_部门 order by 部门编码");
-                用户表.查询("select 用户名称 from 系统_用户 where 部门名称='" + 部门表.Rows[i]["部门名称"].ToString().Replace("'", "''") + "' order by 用户编码");
+                int.TryParse(页码.Value, out i);
+                if (i < 部门表.Rows.Count)
+                {
+                    用户表.查询("select 用户名称 from 系统_用户 where 部门名称='" + 部门表.Rows[i]["部门名称"].ToString().Replace("'", "''") + "' order by 用户编码");
+                }
                 级别表.查询("select 用户级别 from 系统_级别");
                 if (页码.Value == "")
                 {
