@@ -392,6 +392,7 @@ namespace 人力资源管理
                     }
                     catch
                     {
+                        信息提示.Value = "出生日期格式不正确 ！";
                     }
                     try
                     {
@@ -486,7 +487,7 @@ namespace 人力资源管理
             }
             catch
             {
-                myCmd.Transaction.Rollback();
+                if (myCmd.Transaction != null) myCmd.Transaction.Rollback();
                 return "";
             }
             finally
