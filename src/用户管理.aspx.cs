@@ -270,7 +270,8 @@ namespace 人力资源管理
         {//导出
             save();
             String _SQL_导出 = "SELECT * FROM 系统_用户 WHERE 部门名称='" + S_部门.Text.Replace("'", "''") + "' order by 用户编码";
-            Response.Redirect("用户管理_xls.aspx?SQL=" + _SQL_导出);
+            Session["sql"] = _SQL_导出;
+            Response.Redirect("用户管理_xls.aspx");
         }
 
         protected void Button9_Click(object sender, EventArgs e)

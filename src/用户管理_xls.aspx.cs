@@ -52,8 +52,10 @@ namespace 人力资源管理
                 m.日 = System.DateTime.Now.Day.ToString("D2");
                 m.当前日期 = m.年 + "." + m.月 + "." + m.日;
 
-                String sql = Request.QueryString["SQL"];
+                if (Session["sql"] == null) return;
+                String sql = Session["sql"].ToString();
                 主表.查询(sql);
+                主表.关闭();
 
                 fileName = "用户管理_" + m.年 + "_" + m.月 + "_" + m.日 + ".xls";
                 String excelName = Request.ServerVariables["http_user_agent"].ToLower();

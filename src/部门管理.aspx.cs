@@ -261,7 +261,8 @@ namespace 人力资源管理
 			save();
 			string cSql = "select * from 系统_部门 order by 部门编码";
 
-			Response.Redirect("部门管理_xls.aspx?SQL=" + cSql);
+			Session["sql"] = cSql;
+			Response.Redirect("部门管理_xls.aspx");
 		}
 		protected void Button9_Click(object sender, EventArgs e)
 		{//刷新

@@ -58,8 +58,10 @@ namespace 人力资源管理
             m.日                    = System.DateTime.Now.Day.ToString("D2");
             m.当前日期              = m.年 + "." + m.月 + "." + m.日;
 
-            string    sql      = Request.QueryString["SQL"];
+            if (Session["sql"] == null) return;
+            string    sql      = Session["sql"].ToString();
             主表.查询(sql);
+            主表.关闭();
             
             fileName           = "部门管理_" + m.年 + "_" + m.月 + "_" + m.日 + ".xls"; 
             string BrowserType           =  Request.ServerVariables["http_user_agent"].ToLower();

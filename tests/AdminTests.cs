@@ -12,9 +12,10 @@ public class AdminTests
     [Theory]
     [InlineData("Manage/UserManagement.aspx", "甲", "910")]
     [InlineData("用户管理.aspx", "乙", "920")]
-    public void UsersAreAddedEditedPagedDeletedAndExported(string url, string t, string code)
+    [InlineData("用户管理.aspx", "庚", "930", "研发&测试部")] // only the root page for now: an '&' in the department cut its export URL
+    public void UsersAreAddedEditedPagedDeletedAndExported(string url, string t, string code, string dept = null)
     {
-        string dept = "用户部" + t;
+        dept ??= "用户部" + t;
         Site.Sql($"INSERT INTO 系统_部门 (部门名称,部门编码) VALUES ('{dept}','{code}');" + string.Concat(Enumerable.Range(0, 11).Select(i =>
             $"INSERT INTO 系统_用户 (用户名称,用户编码,用户级别,部门名称,部门编码) VALUES ('{t}{i:D2}','{t}{i:D2}','{(i == 0 ? "" : "普通用户")}','{dept}','{code}');")));
         var b = site.Login("admin", "admin");
