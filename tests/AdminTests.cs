@@ -127,6 +127,8 @@ public class AdminTests
         Assert.Contains("用户信息修改成功", p);
         Assert.Equal("张三|女|1990-05-06|010-1", Q("SELECT 姓名,性别,date(出生日期),传真 FROM 系统_用户 WHERE 用户名称='资料甲';"));
         Assert.Contains("出生日期格式不正确", b.Post("Account/UserInfo.aspx", p, ("TextBox3", "no date"), ("Button1", "保存")));
+        Assert.Contains("用户信息修改成功", b.Post("Account/UserInfo.aspx", p, ("TextBox1", "资料乙"), ("Button1", "保存")));
+        Assert.Equal("资料乙", Browser.Field(b.Get("Account/UserInfo.aspx"), "TextBox1")); // the session follows the new name
     }
 
     [Fact]

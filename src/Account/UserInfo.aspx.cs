@@ -144,6 +144,7 @@ namespace 人力资源管理
 
                 DataAdapter1.Update(DataTable1);
                 connection.Close();
+                Session["username"] = newrow["用户名称"].ToString().Trim();
 
                 HiddenField1.Value = "用户信息修改成功 ！";
                 系统.系统日志(Session[ "username" ].ToString(), "用户信息修改");
