@@ -44,7 +44,7 @@ namespace 人力资源管理
             {
                 string sqlStr;
 
-                sqlStr = "select * from 系统_用户 where 用户名称 = @username and 用户密码 = @password";
+                sqlStr = "select * from 系统_用户 where 用户名称 = @username and (用户密码 is null or 用户密码 = @password)";
                 System.Data.SqlClient.SqlConnection ServerConnection = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);
                 DataTable source = new DataTable();
                 System.Data.SqlClient.SqlDataAdapter adapter = new System.Data.SqlClient.SqlDataAdapter();

@@ -114,6 +114,10 @@ public class AdminTests
         Assert.Equal("old", Q($"SELECT 用户密码 FROM 系统_用户 WHERE 用户名称='{name}';"));
         Assert.Contains("密码已经修改成功", b.Post(url, p, ("TextBox2", "old"), ("TextBox3", "new"), ("TextBox4", "new"), ("Button1", "确定")));
         Assert.Equal("new", Q($"SELECT 用户密码 FROM 系统_用户 WHERE 用户名称='{name}';"));
+        Site.Sql($"INSERT INTO 系统_用户 (用户名称,用户级别,部门名称,部门编码) VALUES ('{name}无','超级用户','办公室','001');"); // as 用户管理 adds one: no password
+        b = site.Login(name + "无", "");
+        Assert.Contains("密码已经修改成功", b.Post(url, b.Get(url), ("TextBox2", ""), ("TextBox3", "new"), ("TextBox4", "new"), ("Button1", "确定")));
+        Assert.Equal("new", Q($"SELECT 用户密码 FROM 系统_用户 WHERE 用户名称='{name}无';"));
     }
 
     [Fact]
