@@ -129,6 +129,10 @@ namespace 人力资源管理
             {
                 this.count = -1;
             }
+            finally
+            {
+                数据连接.Close();
+            }
             return count;
         }
 

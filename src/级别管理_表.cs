@@ -110,6 +110,10 @@ namespace 人力资源管理
             {
                 count = -1;
             }
+            finally
+            {
+                数据连接.Close();
+            }
             return count;
         }
 

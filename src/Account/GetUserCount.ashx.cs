@@ -43,6 +43,7 @@ namespace 人力资源管理.Account
             }
             catch
             {
+                mycnn.Close();
                 context.Response.Write(" ");
                 return;
             }                      
