@@ -415,6 +415,7 @@ namespace 人力资源管理
                 }
                 catch
                 {
+                    信息提示.Value = "出生日期格式不正确 ！ ";
                 }
                 try
                 {
@@ -505,7 +506,7 @@ namespace 人力资源管理
             }
             catch
             {
-                command.Transaction.Rollback();
+                if (command.Transaction != null) command.Transaction.Rollback();
                 return "";
             }
             finally

@@ -298,7 +298,7 @@ namespace 人力资源管理
 				try { 主表.Rows[0]["负责人"] = Request.Form.GetValues("_负责人")[i].ToString(); } catch { }
 				try { 主表.Rows[0]["电话"] = Request.Form.GetValues("_电话")[i].ToString(); } catch { }
 				try { 主表.Rows[0]["通信地址"] = Request.Form.GetValues("_通信地址")[i].ToString(); } catch { }
-				try { 主表.Rows[0]["员工人数"] = Convert.ToDouble(Request.Form.GetValues("_员工人数")[i]); } catch { }
+				try { 主表.Rows[0]["员工人数"] = Convert.ToDouble(Request.Form.GetValues("_员工人数")[i]); } catch { if (Request.Form.GetValues("_员工人数")[i] != "") HiddenField1.Value = "员工人数格式不正确 ！ "; }
 				try { 主表.Rows[0]["备注"] = Request.Form.GetValues("_备注")[i].ToString(); } catch { }
 
 				主表.保存();
