@@ -270,7 +270,8 @@ namespace 人力资源管理
         {//导出
             save();
             String _SQL_导出 = "SELECT * FROM 系统_用户 WHERE 部门名称='" + S_部门.Text.Replace("'", "''") + "' order by 用户编码";
-            Response.Redirect("用户管理_xls.aspx?SQL=" + _SQL_导出);
+            Session["sql"] = _SQL_导出;
+            Response.Redirect("用户管理_xls.aspx");
         }
 
         protected void Button9_Click(object sender, EventArgs e)
@@ -414,6 +415,7 @@ namespace 人力资源管理
                 }
                 catch
                 {
+                    信息提示.Value = "出生日期格式不正确 ！ ";
                 }
                 try
                 {
@@ -504,7 +506,7 @@ namespace 人力资源管理
             }
             catch
             {
-                command.Transaction.Rollback();
+                if (command.Transaction != null) command.Transaction.Rollback();
                 return "";
             }
             finally

@@ -12,9 +12,10 @@ public class AdminTests
     [Theory]
     [InlineData("Manage/UserManagement.aspx", "甲", "910")]
     [InlineData("用户管理.aspx", "乙", "920")]
-    public void UsersAreAddedEditedPagedDeletedAndExported(string url, string t, string code)
+    [InlineData("用户管理.aspx", "庚", "930", "研发&测试部")] // only the root page for now: an '&' in the department cut its export URL
+    public void UsersAreAddedEditedPagedDeletedAndExported(string url, string t, string code, string dept = null)
     {
-        string dept = "用户部" + t;
+        dept ??= "用户部" + t;
         Site.Sql($"INSERT INTO 系统_部门 (部门名称,部门编码) VALUES ('{dept}','{code}');" + string.Concat(Enumerable.Range(0, 11).Select(i =>
             $"INSERT INTO 系统_用户 (用户名称,用户编码,用户级别,部门名称,部门编码) VALUES ('{t}{i:D2}','{t}{i:D2}','{(i == 0 ? "" : "普通用户")}','{dept}','{code}');")));
         var b = site.Login("admin", "admin");
@@ -152,6 +153,10 @@ public class AdminTests
         Assert.Equal("old", Q($"SELECT 用户密码 FROM 系统_用户 WHERE 用户名称='{name}';"));
         Assert.Contains("密码已经修改成功", b.Post(url, p, ("TextBox2", "old"), ("TextBox3", "new"), ("TextBox4", "new"), ("Button1", "确定")));
         Assert.Equal("new", Q($"SELECT 用户密码 FROM 系统_用户 WHERE 用户名称='{name}';"));
+        Site.Sql($"INSERT INTO 系统_用户 (用户名称,用户级别,部门名称,部门编码) VALUES ('{name}无','超级用户','办公室','001');"); // as 用户管理 adds one: no password
+        b = site.Login(name + "无", "");
+        Assert.Contains("密码已经修改成功", b.Post(url, b.Get(url), ("TextBox2", ""), ("TextBox3", "new"), ("TextBox4", "new"), ("Button1", "确定")));
+        Assert.Equal("new", Q($"SELECT 用户密码 FROM 系统_用户 WHERE 用户名称='{name}无';"));
     }
 
     [Fact]
@@ -165,6 +170,8 @@ public class AdminTests
         Assert.Contains("用户信息修改成功", p);
         Assert.Equal("张三|女|1990-05-06|010-1", Q("SELECT 姓名,性别,date(出生日期),传真 FROM 系统_用户 WHERE 用户名称='资料甲';"));
         Assert.Contains("出生日期格式不正确", b.Post("Account/UserInfo.aspx", p, ("TextBox3", "no date"), ("Button1", "保存")));
+        Assert.Contains("用户信息修改成功", b.Post("Account/UserInfo.aspx", p, ("TextBox1", "资料乙"), ("Button1", "保存")));
+        Assert.Equal("资料乙", Browser.Field(b.Get("Account/UserInfo.aspx"), "TextBox1")); // the session follows the new name
     }
 
     [Fact]
