@@ -96,10 +96,12 @@ public class FilesMailTests
     [Fact]
     public void FileDownloadServesTheRepositoryRowOfTheSessionKey()
     {
-        Site.Sql("INSERT INTO 系统_文件仓库 (ID,文件名称,附件) VALUES (900001,'库.txt',X'4B00');");
+        Site.Sql("INSERT INTO 系统_文件仓库 (ID,文件名称,附件) VALUES (900001,'库.txt',X'4B00'),(900002,'库2.txt',X'4C4D');");
         var b = As("admin");
         OpenPerson(b, "900001", "附件库部");
         Assert.Equal(new byte[] { 0x4B, 0 }, Bytes(b, "Publics/FileDownload.ashx"));
+        OpenPerson(b, "900002", "附件库部2"); // a second download in the same run serves its own row
+        Assert.Equal(new byte[] { 0x4C, 0x4D }, Bytes(b, "Publics/FileDownload.ashx"));
     }
 
     [Fact]
@@ -142,9 +144,14 @@ public class FilesMailTests
         Assert.DoesNotContain("甲月报", page);
         Assert.Contains("甲月报", b.Get("SOA/MailSend.aspx"));
 
-        Site.Sql($"UPDATE 系统_工作邮件 SET 删除标识=1 WHERE 主题='甲月报';");
+        Site.Sql($"UPDATE 系统_工作邮件 SET 删除标识=1 WHERE 主题='甲月报' OR 主题='乙的信';");
         b.Post("SOA/MailDel.aspx", b.Get("SOA/MailDel.aspx"), ("删除清单", Id("甲月报")), ("Button2", "彻底删除"));
         Assert.Empty(Site.Sql("SELECT ID FROM 系统_工作邮件 WHERE 主题='甲月报';"));
+
+        // another user's deleted mail is neither restored nor deleted by its id
+        b.Post("SOA/MailDel.aspx", b.Get("SOA/MailDel.aspx"), ("删除清单", Id("乙的信")), ("Button8", "恢复"));
+        b.Post("SOA/MailDel.aspx", b.Get("SOA/MailDel.aspx"), ("删除清单", Id("乙的信")), ("Button2", "彻底删除"));
+        Assert.Equal("1", Site.Sql("SELECT 删除标识 FROM 系统_工作邮件 WHERE 主题='乙的信';")[0]);
     }
 
     [Fact]
@@ -160,6 +167,9 @@ public class FilesMailTests
         Assert.Equal("1", Site.Sql("SELECT 查看标识 FROM 系统_工作邮件 WHERE 主题='丙的新信';")[0]);
         Assert.Equal("您有 1 封新邮件", b.Get("SOA/GetMailCount.ashx"));
         Assert.StartsWith("<script>history.go(-1);</script>", b.Get("SOA/MailView.aspx?ID=999999"));
+        User("邮件己", "超级用户"); // another user opening 丙's mail gets nothing, and it stays unread
+        Assert.StartsWith("<script>history.go(-1);</script>", As("邮件己").Get("SOA/MailView.aspx?ID=" + Id("丙的另一封")));
+        Assert.Equal("0", Site.Sql("SELECT 查看标识 FROM 系统_工作邮件 WHERE 主题='丙的另一封';")[0]);
     }
 
     [Fact]

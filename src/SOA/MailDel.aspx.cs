@@ -136,9 +136,10 @@ namespace 人力资源管理.SOA
 
                 for (int i = 0; i < 收发件人s.Length; i++)
                 {
-                    myCmd.CommandText = "delete from 系统_工作邮件 where " + "id=@id";
+                    myCmd.CommandText = "delete from 系统_工作邮件 where " + "id=@id and (isnull(收件人,'') = @username or isnull(发件人,'') = @username and isnull(收件人,'') = '')";
                     myCmd.Parameters.Clear();
                     myCmd.Parameters.AddWithValue("@id", 收发件人s[i]);
+                    myCmd.Parameters.AddWithValue("@username", m.用户名称);
                     myCmd.ExecuteNonQuery();
                 }
                 myCn.Close();
@@ -190,9 +191,10 @@ namespace 人力资源管理.SOA
 
                 for (int i = 0; i < 收发件人s.Length; i++)
                 {
-                    myCmd.CommandText = "update 系统_工作邮件 set 删除标识 = 0 where " + "id=@id";
+                    myCmd.CommandText = "update 系统_工作邮件 set 删除标识 = 0 where " + "id=@id and (isnull(收件人,'') = @username or isnull(发件人,'') = @username and isnull(收件人,'') = '')";
                     myCmd.Parameters.Clear();
                     myCmd.Parameters.AddWithValue("@id", 收发件人s[i]);
+                    myCmd.Parameters.AddWithValue("@username", m.用户名称);
                     myCmd.ExecuteNonQuery();
 
                 }

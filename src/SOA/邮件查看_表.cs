@@ -25,11 +25,12 @@ namespace 人力资源管理.SOA
         private System.Data.SqlClient.SqlDataAdapter 数据适配器;
         private System.Data.SqlClient.SqlConnection 数据连接;
 
-        public int 打开(string sql)
+        public int 打开(string sql, string 用户名称)
         {
             数据连接 = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);
             数据适配器 = new System.Data.SqlClient.SqlDataAdapter();
             数据适配器.SelectCommand = new System.Data.SqlClient.SqlCommand(sql, 数据连接);
+            数据适配器.SelectCommand.Parameters.AddWithValue("@username", 用户名称);
             scb = new System.Data.SqlClient.SqlCommandBuilder(数据适配器);
 
             try
@@ -48,6 +49,10 @@ namespace 人力资源管理.SOA
             catch
             {
                 count = -1;
+            }
+            finally
+            {
+                数据连接.Close();
             }
             return count;
         }
