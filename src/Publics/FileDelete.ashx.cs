@@ -67,7 +67,8 @@ namespace 人力资源管理
         }
         protected void delName()
         {
-            String selectCmd = "SELECT " + keyName + "," + fieldName + " FROM " + tableName + " where " + keyName + "=@keyValue";
+            SqlCommandBuilder quote = new SqlCommandBuilder();
+            String selectCmd = "SELECT " + quote.QuoteIdentifier(keyName) + "," + quote.QuoteIdentifier(fieldName) + " FROM " + quote.QuoteIdentifier(tableName) + " where " + quote.QuoteIdentifier(keyName) + "=@keyValue";
             DataTable myDataTable = new DataTable();
             SqlCommand myCommand = new SqlCommand();
             SqlConnection myConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);

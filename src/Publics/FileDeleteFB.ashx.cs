@@ -17,7 +17,8 @@ namespace 人力资源管理
 
         protected void delName()
         {
-            string selectCommand = "SELECT " + this.keyName + "," + this.fieldName + " FROM " + this.tableName + " where " + this.keyName + "='" + (this.keyValue ?? "").Replace("'", "''") + "'";
+            SqlCommandBuilder quote = new SqlCommandBuilder();
+            string selectCommand = "SELECT " + quote.QuoteIdentifier(this.keyName) + "," + quote.QuoteIdentifier(this.fieldName) + " FROM " + quote.QuoteIdentifier(this.tableName) + " where " + quote.QuoteIdentifier(this.keyName) + "='" + (this.keyValue ?? "").Replace("'", "''") + "'";
             DataTable dataTable = new DataTable();
             SqlCommand command = new SqlCommand();
             SqlConnection connection = new SqlConnection(ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);

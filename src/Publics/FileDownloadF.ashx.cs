@@ -38,7 +38,8 @@ namespace 人力资源管理.Publics
             SqlConnection myCn = new SqlConnection(ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);
             myCmd.Connection = myCn;
             //定义要查询的字符串
-            myCmd.CommandText = "SELECT " + fField + " FROM " + fTable + " WHERE " + fKey + " = @keyValue";
+            SqlCommandBuilder quote = new SqlCommandBuilder();
+            myCmd.CommandText = "SELECT " + quote.QuoteIdentifier(fField) + " FROM " + quote.QuoteIdentifier(fTable) + " WHERE " + quote.QuoteIdentifier(fKey) + " = @keyValue";
             myCmd.Parameters.AddWithValue("@keyValue", fKeyValue);
             try
             {

@@ -41,7 +41,8 @@ namespace 人力资源管理.Publics
                 SqlConnection    sqlConnection  =  new SqlConnection(sqlConnString);
       
                 sqlCommand.Connection  = sqlConnection;
-                sqlCommand.CommandText = "SELECT " + Field + " FROM " + Table + " WHERE " + Key + " = @keyValue";
+                SqlCommandBuilder quote = new SqlCommandBuilder();
+                sqlCommand.CommandText = "SELECT " + quote.QuoteIdentifier(Field) + " FROM " + quote.QuoteIdentifier(Table) + " WHERE " + quote.QuoteIdentifier(Key) + " = @keyValue";
                 
                 try
                 {

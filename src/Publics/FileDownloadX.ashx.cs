@@ -41,7 +41,8 @@ namespace 人力资源管理.Publics
 
                 string KV = context.Session["keyValue"].ToString();
 
-                string sql = "select " + Fl + "," + Fl + "_ from " + Ta + " where " + Con + " = @keyValue";
+                System.Data.SqlClient.SqlCommandBuilder qb = new System.Data.SqlClient.SqlCommandBuilder();
+                string sql = "select " + qb.QuoteIdentifier(Fl) + "," + qb.QuoteIdentifier(Fl + "_") + " from " + qb.QuoteIdentifier(Ta) + " where " + qb.QuoteIdentifier(Con) + " = @keyValue";
                 数据连接 = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);
                 数据适配器 = new System.Data.SqlClient.SqlDataAdapter();
                 数据适配器.SelectCommand = new System.Data.SqlClient.SqlCommand(sql, 数据连接);

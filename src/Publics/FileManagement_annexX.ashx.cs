@@ -54,7 +54,8 @@ namespace 人力资源管理
                 //编码
                 string 编码 = context.Session["keyValue"].ToString();
 
-                string 查询 = "SELECT " + 键 +"," + 字段 + "," + 字段 + "_ FROM " + 表 + " WHERE " + 键 + "=@编码"; 
+                SqlCommandBuilder 标识符 = new SqlCommandBuilder();  //表名、字段名作为标识符加括号
+                string 查询 = "SELECT " + 标识符.QuoteIdentifier(键) + "," + 标识符.QuoteIdentifier(字段) + "," + 标识符.QuoteIdentifier(字段 + "_") + " FROM " + 标识符.QuoteIdentifier(表) + " WHERE " + 标识符.QuoteIdentifier(键) + "=@编码"; 
                 数据连接 = new SqlConnection(ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);
                 数据适配器 = new SqlDataAdapter();
                 数据适配器.SelectCommand = new SqlCommand(查询, 数据连接);

@@ -48,7 +48,8 @@ namespace 人力资源管理
                 string strKey = Request.QueryString["Key"].ToString();   //获取关键字名
                 strKey = 系统.解密(strKey.Replace("_", "+"));
                 string strKeyValue = Session["keyValue"].ToString();  //获取关键字值
-                string strSql = "SELECT " + strKey + "," + strField + "," + strField + "_ FROM " + strTable + " WHERE " + strKey + "=@keyValue";
+                SqlCommandBuilder quote = new SqlCommandBuilder();  //表名、字段名作为标识符加括号
+                string strSql = "SELECT " + quote.QuoteIdentifier(strKey) + "," + quote.QuoteIdentifier(strField) + "," + quote.QuoteIdentifier(strField + "_") + " FROM " + quote.QuoteIdentifier(strTable) + " WHERE " + quote.QuoteIdentifier(strKey) + "=@keyValue";
 
                 DataTable dt = new DataTable();
                 SqlCommand SqlCmd = new SqlCommand();

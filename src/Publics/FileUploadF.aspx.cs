@@ -67,7 +67,8 @@ namespace 人力资源管理
 
                 if (f == true)
                 {
-                    string sql = "SELECT " + Con + "," + Fl + " FROM " + Ta + " WHERE " + Con + "=@keyValue";
+                    System.Data.SqlClient.SqlCommandBuilder qb = new System.Data.SqlClient.SqlCommandBuilder();
+                    string sql = "SELECT " + qb.QuoteIdentifier(Con) + "," + qb.QuoteIdentifier(Fl) + " FROM " + qb.QuoteIdentifier(Ta) + " WHERE " + qb.QuoteIdentifier(Con) + "=@keyValue";
 
                     DataTable tb = new DataTable();
                     System.Data.SqlClient.SqlCommand cmdSql = new System.Data.SqlClient.SqlCommand();

@@ -68,7 +68,8 @@ namespace 人力资源管理
                 }
                 if (fileSaved)
                 {
-                    string strSql = "SELECT " + strKey + "," + strField + " FROM " + strTable + " WHERE " + strKey + "=@keyValue";
+                    SqlCommandBuilder quote = new SqlCommandBuilder();  //表名、字段名作为标识符加括号
+                    string strSql = "SELECT " + quote.QuoteIdentifier(strKey) + "," + quote.QuoteIdentifier(strField) + " FROM " + quote.QuoteIdentifier(strTable) + " WHERE " + quote.QuoteIdentifier(strKey) + "=@keyValue";
                     DataTable dt = new DataTable();
                     SqlCommand SqlCmd = new SqlCommand();
                     SqlConnection Connection = new SqlConnection(ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);

@@ -32,7 +32,8 @@ namespace 人力资源管理
                 where = 系统.解密(where.Replace("_", "+"));
                 string w = context.Session["keyValue"].ToString();
 
-                string sql = "select " + field + " from " + table + " where " + where + " = @keyValue";
+                SqlCommandBuilder quote = new SqlCommandBuilder();
+                string sql = "select " + quote.QuoteIdentifier(field) + " from " + quote.QuoteIdentifier(table) + " where " + quote.QuoteIdentifier(where) + " = @keyValue";
 
                 sqlConnect = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);
                 try
