@@ -71,7 +71,8 @@ namespace 人力资源管理.Publics
             string fullFileName;
             fullFileName = System.Web.HttpContext.Current.Server.MapPath("../DownLoad_3Q5173BM3/") + fTable + "/" + fField + "/" + fKeyValue;
             System.IO.FileInfo fi = new System.IO.FileInfo(fullFileName);
-            if (!fi.Exists)
+            string baseDir = System.IO.Path.GetFullPath(System.Web.HttpContext.Current.Server.MapPath("../DownLoad_3Q5173BM3/")).TrimEnd('\\', '/') + System.IO.Path.DirectorySeparatorChar;
+            if (!fi.Exists || !fi.FullName.StartsWith(baseDir, StringComparison.Ordinal))
             {
                 context.Response.Write("<script>history.go(-1);</script>");
                 return;

@@ -74,7 +74,8 @@ namespace 人力资源管理.Publics
                 string FullName  = HttpContext.Current.Server.MapPath("../DownLoad_3Q5173BM3/") + Table + "/" + Field + "/" + keyValue; 
                 FileInfo FileInfo_temp = new FileInfo(FullName);
 
-                if (!FileInfo_temp.Exists)
+                string baseDir = Path.GetFullPath(HttpContext.Current.Server.MapPath("../DownLoad_3Q5173BM3/")).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
+                if (!FileInfo_temp.Exists || !FileInfo_temp.FullName.StartsWith(baseDir, StringComparison.Ordinal))
                 {
                    context.Response.Write("<script>history.go(-1);</script>");
                    return;

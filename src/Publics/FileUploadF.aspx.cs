@@ -50,6 +50,12 @@ namespace 人力资源管理
                 Con = 系统.解密(Con.Replace("_", "+"));
                 string KV = Session["keyValue"].ToString();
                 string strTextPath = Server.MapPath("../DownLoad_3Q5173BM3/" + Ta + "/") + Fl;
+                string baseDir = Path.GetFullPath(Server.MapPath("../DownLoad_3Q5173BM3/")).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
+                if (!Path.GetFullPath(strTextPath + "/" + KV).StartsWith(baseDir, StringComparison.Ordinal))
+                {
+                    Response.Write("<script>window.close();</script>");//路径出了下载目录，不保存
+                    return;
+                }
                 if (!Directory.Exists(strTextPath))//如果这个文件夹不存在 
                 {
                     Directory.CreateDirectory(strTextPath);

@@ -52,6 +52,12 @@ namespace 人力资源管理
                 string strKeyValue = Request.QueryString["keyValue"].ToString();   //获取关键字值
                 strKeyValue = 系统.解密(strKeyValue.Replace("_", "+"));
                 string uploadFolder = Server.MapPath("../DownLoad_3Q5173BM3/" + strTable + "/") + strField;
+                string baseDir = Path.GetFullPath(Server.MapPath("../DownLoad_3Q5173BM3/")).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
+                if (!Path.GetFullPath(uploadFolder + "/" + strKeyValue).StartsWith(baseDir, StringComparison.Ordinal))
+                {
+                    Response.Write("<script>window.close();</script>");//路径出了下载目录，不保存
+                    return;
+                }
                 if (!Directory.Exists(uploadFolder))
                 {
                     Directory.CreateDirectory(uploadFolder);//创建目录
