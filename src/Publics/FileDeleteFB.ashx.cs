@@ -105,7 +105,7 @@ namespace 人力资源管理
         {
             get
             {
-                return true;
+                return false;
             }
         }
     }

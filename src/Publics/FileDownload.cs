@@ -86,7 +86,7 @@ namespace 人力资源管理.Publics
         {
             get
             {
-                return true;
+                return false;
             }
         }
     }

@@ -85,7 +85,7 @@ namespace 人力资源管理
         {
             get
             {
-                return true;
+                return false;
             }
         }
     }
