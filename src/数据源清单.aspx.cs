@@ -43,7 +43,7 @@ namespace 人力资源管理
             {
                 filename = fi.Name;
                 //附件下载
-                string http_user_agent = Request.ServerVariables["http_user_agent"].ToLower();
+                string http_user_agent = (Request.ServerVariables["http_user_agent"] ?? "").ToLower();
                 if (http_user_agent.IndexOf("firefox") >= 0)
                 {
                     Base64 bas = new Base64();

@@ -22,7 +22,7 @@ namespace 人力资源管理
             if (info.Exists)
             {
                 str3 = info.Name;
-                string str2 = base.Request.ServerVariables["http_user_agent"].ToLower();
+                string str2 = (base.Request.ServerVariables["http_user_agent"] ?? "").ToLower();
                 if (str2.IndexOf("firefox") >= 0)
                 {
                     Base64 base2 = new Base64();

@@ -33,7 +33,7 @@ namespace 人力资源管理
             if (file.Exists)
             {
                 string fileName = file.Name;
-                String userAgent = Request.ServerVariables["http_user_agent"].ToLower();
+                String userAgent = (Request.ServerVariables["http_user_agent"] ?? "").ToLower();
                 if (userAgent.IndexOf("firefox") >= 0)
                 {
                     Base64 FileNameEncoding = new Base64();

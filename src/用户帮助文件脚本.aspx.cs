@@ -38,7 +38,7 @@ namespace 人力资源管理
             {
                 FileName = File.Name;
                 //对IE,FF浏览器下载时文件名进行判断
-                string ua = Request.ServerVariables["http_user_agent"].ToLower();
+                string ua = (Request.ServerVariables["http_user_agent"] ?? "").ToLower();
                 if (ua.IndexOf("firefox") >= 0)
                 {
                     Base64 se = new Base64();

@@ -36,7 +36,7 @@ namespace 人力资源管理
             if (fi.Exists)
             {
                 String fileName = fi.Name;
-                String excelName = Request.ServerVariables["http_user_agent"].ToLower();
+                String excelName = (Request.ServerVariables["http_user_agent"] ?? "").ToLower();
                 if (excelName.IndexOf("firefox") >= 0)
                 {
                     Base64 Ba = new Base64();

@@ -37,7 +37,7 @@ namespace 人力资源管理
             if (FileInfo.Exists)
             {
                 name = FileInfo.Name;
-                string userAgent = Request.ServerVariables["http_user_agent"].ToLower();
+                string userAgent = (Request.ServerVariables["http_user_agent"] ?? "").ToLower();
                 if (userAgent.IndexOf("firefox") >= 0)//兼容不同浏览器在页面保持名字一致
                 {
                     Base64 apand = new Base64();

@@ -53,7 +53,7 @@ namespace 人力资源管理.Publics
                     buffer = br.ReadBytes(size);
                     context.Response.Charset = "UTF-8";
                     string strFilter = 主表.Rows[0]["文件名称"].ToString().Trim();
-                    string userAgent = context.Request.ServerVariables["http_user_agent"].ToLower();//获取浏览器类型
+                    string userAgent = (context.Request.ServerVariables["http_user_agent"] ?? "").ToLower();//获取浏览器类型
                     if (userAgent.IndexOf("firefox") >= 0)//兼容不同浏览器在页面保持名字一致
                     {
                         口令加密.Base64 apand = new Base64();

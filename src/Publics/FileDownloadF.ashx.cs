@@ -80,7 +80,7 @@ namespace 人力资源管理.Publics
             //附件下载
             try
             {
-                string http_user_agent = context.Request.ServerVariables["http_user_agent"].ToLower();
+                string http_user_agent = (context.Request.ServerVariables["http_user_agent"] ?? "").ToLower();
                 if (http_user_agent.IndexOf("firefox") >= 0)
                 {
                     Base64 bas = new Base64();

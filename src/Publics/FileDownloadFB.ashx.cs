@@ -83,7 +83,7 @@ namespace 人力资源管理.Publics
 
                 try
                 {
-                    string BrowserType = context.Request.ServerVariables["http_user_agent"].ToLower();
+                    string BrowserType = (context.Request.ServerVariables["http_user_agent"] ?? "").ToLower();
                     if (BrowserType.IndexOf("firefox") >= 0)
                     {
                         Base64 b64 = new Base64();

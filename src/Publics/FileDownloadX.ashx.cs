@@ -67,7 +67,7 @@ namespace 人力资源管理.Publics
 
                         String fileName = 主表.Rows[0][Fl].ToString().Trim();
 
-                        String excelName = context.Request.ServerVariables["http_user_agent"].ToLower();
+                        String excelName = (context.Request.ServerVariables["http_user_agent"] ?? "").ToLower();
 
                         if (excelName.IndexOf("firefox") >= 0)
                         {

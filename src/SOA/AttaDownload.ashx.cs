@@ -42,7 +42,7 @@ namespace 人力资源管理.SOA
                     context.Response.Clear();
                     context.Response.Charset = "UTF-8";
                     string fileName = myDataTable.Rows[0]["附件名称"].ToString().Trim();
-                    String UserAgent = context.Request.ServerVariables["http_user_agent"].ToLower();
+                    String UserAgent = (context.Request.ServerVariables["http_user_agent"] ?? "").ToLower();
                     if (UserAgent.IndexOf("firefox") >= 0)
                     {
                         Base64 b6 = new Base64();
