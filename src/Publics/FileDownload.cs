@@ -78,6 +78,7 @@ namespace 人力资源管理.Publics
                 }
                 catch
                 {
+                    数据连接.Close();
                     context.Response.Write("<script>history.go(-1);</script>");
                 }
             }

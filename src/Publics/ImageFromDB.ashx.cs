@@ -54,6 +54,7 @@ namespace 人力资源管理
                 }
                 catch
                 {
+                    sqlConnect.Close();
                     context.Response.Write("<script>history.go(-1);</script>");
                 }
             }

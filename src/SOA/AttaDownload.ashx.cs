@@ -68,6 +68,7 @@ namespace 人力资源管理.SOA
                 }
                 catch
                 {
+                     myConnection.Close();
                      context.Response.Write("<script>history.go(-1);</script>");
                 }
             }

@@ -38,7 +38,7 @@ namespace 人力资源管理.SOA
                     { context.Response.Write(noteTemp.ToString()); }
                 }
                 catch
-                { context.Response.Write("(访问失败)"); }
+                { Connection.Close(); context.Response.Write("(访问失败)"); }
             }
         }
         public bool IsReusable

@@ -35,6 +35,7 @@ namespace 人力资源管理.SOA
                 }
                 catch
                 {
+                    Connection.Close();
                     context.Response.Write(" ");
                 }
             }

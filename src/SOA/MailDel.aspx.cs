@@ -149,6 +149,7 @@ namespace 人力资源管理.SOA
 
             catch (Exception ex)
             {
+                myCn.Close();
                 信息提示.Value = ex.Message.ToString();
                 信息提示.Value = 信息提示.Value.Replace("\r", "");
                 信息提示.Value = 信息提示.Value.Replace("\n", "\\n");
@@ -204,6 +205,7 @@ namespace 人力资源管理.SOA
 
             catch (Exception ex)
             {
+                myCn.Close();
                 信息提示.Value = ex.Message.ToString();
                 信息提示.Value = 信息提示.Value.Replace("\r", "");
                 信息提示.Value = 信息提示.Value.Replace("\n", "\\n");
