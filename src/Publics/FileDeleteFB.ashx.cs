@@ -37,6 +37,7 @@ namespace 人力资源管理
             }
             catch
             {
+                HttpContext.Current.Response.Write("<script>history.go(-1);</script>");
             }
             finally
             {
