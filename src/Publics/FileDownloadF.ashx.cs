@@ -38,7 +38,8 @@ namespace 人力资源管理.Publics
             SqlConnection myCn = new SqlConnection(ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);
             myCmd.Connection = myCn;
             //定义要查询的字符串
-            myCmd.CommandText = "SELECT " + fField + " FROM " + fTable + " WHERE " + fKey + " = @keyValue";
+            SqlCommandBuilder quote = new SqlCommandBuilder();
+            myCmd.CommandText = "SELECT " + quote.QuoteIdentifier(fField) + " FROM " + quote.QuoteIdentifier(fTable) + " WHERE " + quote.QuoteIdentifier(fKey) + " = @keyValue";
             myCmd.Parameters.AddWithValue("@keyValue", fKeyValue);
             try
             {
@@ -70,7 +71,8 @@ namespace 人力资源管理.Publics
             string fullFileName;
             fullFileName = System.Web.HttpContext.Current.Server.MapPath("../DownLoad_3Q5173BM3/") + fTable + "/" + fField + "/" + fKeyValue;
             System.IO.FileInfo fi = new System.IO.FileInfo(fullFileName);
-            if (!fi.Exists)
+            string baseDir = System.IO.Path.GetFullPath(System.Web.HttpContext.Current.Server.MapPath("../DownLoad_3Q5173BM3/")).TrimEnd('\\', '/') + System.IO.Path.DirectorySeparatorChar;
+            if (!fi.Exists || !fi.FullName.StartsWith(baseDir, StringComparison.Ordinal))
             {
                 context.Response.Write("<script>history.go(-1);</script>");
                 return;
@@ -78,7 +80,7 @@ namespace 人力资源管理.Publics
             //附件下载
             try
             {
-                string http_user_agent = context.Request.ServerVariables["http_user_agent"].ToLower();
+                string http_user_agent = (context.Request.ServerVariables["http_user_agent"] ?? "").ToLower();
                 if (http_user_agent.IndexOf("firefox") >= 0)
                 {
                     Base64 bas = new Base64();

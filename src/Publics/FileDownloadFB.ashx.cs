@@ -41,7 +41,8 @@ namespace 人力资源管理.Publics
                 SqlConnection    sqlConnection  =  new SqlConnection(sqlConnString);
       
                 sqlCommand.Connection  = sqlConnection;
-                sqlCommand.CommandText = "SELECT " + Field + " FROM " + Table + " WHERE " + Key + " = @keyValue";
+                SqlCommandBuilder quote = new SqlCommandBuilder();
+                sqlCommand.CommandText = "SELECT " + quote.QuoteIdentifier(Field) + " FROM " + quote.QuoteIdentifier(Table) + " WHERE " + quote.QuoteIdentifier(Key) + " = @keyValue";
                 
                 try
                 {
@@ -73,7 +74,8 @@ namespace 人力资源管理.Publics
                 string FullName  = HttpContext.Current.Server.MapPath("../DownLoad_3Q5173BM3/") + Table + "/" + Field + "/" + keyValue; 
                 FileInfo FileInfo_temp = new FileInfo(FullName);
 
-                if (!FileInfo_temp.Exists)
+                string baseDir = Path.GetFullPath(HttpContext.Current.Server.MapPath("../DownLoad_3Q5173BM3/")).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
+                if (!FileInfo_temp.Exists || !FileInfo_temp.FullName.StartsWith(baseDir, StringComparison.Ordinal))
                 {
                    context.Response.Write("<script>history.go(-1);</script>");
                    return;
@@ -81,7 +83,7 @@ namespace 人力资源管理.Publics
 
                 try
                 {
-                    string BrowserType = context.Request.ServerVariables["http_user_agent"].ToLower();
+                    string BrowserType = (context.Request.ServerVariables["http_user_agent"] ?? "").ToLower();
                     if (BrowserType.IndexOf("firefox") >= 0)
                     {
                         Base64 b64 = new Base64();

@@ -50,6 +50,12 @@ namespace 人力资源管理
                 Con = 系统.解密(Con.Replace("_", "+"));
                 string KV = Session["keyValue"].ToString();
                 string strTextPath = Server.MapPath("../DownLoad_3Q5173BM3/" + Ta + "/") + Fl;
+                string baseDir = Path.GetFullPath(Server.MapPath("../DownLoad_3Q5173BM3/")).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
+                if (!Path.GetFullPath(strTextPath + "/" + KV).StartsWith(baseDir, StringComparison.Ordinal))
+                {
+                    Response.Write("<script>window.close();</script>");//路径出了下载目录，不保存
+                    return;
+                }
                 if (!Directory.Exists(strTextPath))//如果这个文件夹不存在 
                 {
                     Directory.CreateDirectory(strTextPath);
@@ -67,7 +73,8 @@ namespace 人力资源管理
 
                 if (f == true)
                 {
-                    string sql = "SELECT " + Con + "," + Fl + " FROM " + Ta + " WHERE " + Con + "=@keyValue";
+                    System.Data.SqlClient.SqlCommandBuilder qb = new System.Data.SqlClient.SqlCommandBuilder();
+                    string sql = "SELECT " + qb.QuoteIdentifier(Con) + "," + qb.QuoteIdentifier(Fl) + " FROM " + qb.QuoteIdentifier(Ta) + " WHERE " + qb.QuoteIdentifier(Con) + "=@keyValue";
 
                     DataTable tb = new DataTable();
                     System.Data.SqlClient.SqlCommand cmdSql = new System.Data.SqlClient.SqlCommand();

@@ -52,6 +52,12 @@ namespace 人力资源管理
                 string strKeyValue = Request.QueryString["keyValue"].ToString();   //获取关键字值
                 strKeyValue = 系统.解密(strKeyValue.Replace("_", "+"));
                 string uploadFolder = Server.MapPath("../DownLoad_3Q5173BM3/" + strTable + "/") + strField;
+                string baseDir = Path.GetFullPath(Server.MapPath("../DownLoad_3Q5173BM3/")).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
+                if (!Path.GetFullPath(uploadFolder + "/" + strKeyValue).StartsWith(baseDir, StringComparison.Ordinal))
+                {
+                    Response.Write("<script>window.close();</script>");//路径出了下载目录，不保存
+                    return;
+                }
                 if (!Directory.Exists(uploadFolder))
                 {
                     Directory.CreateDirectory(uploadFolder);//创建目录
@@ -68,7 +74,8 @@ namespace 人力资源管理
                 }
                 if (fileSaved)
                 {
-                    string strSql = "SELECT " + strKey + "," + strField + " FROM " + strTable + " WHERE " + strKey + "=@keyValue";
+                    SqlCommandBuilder quote = new SqlCommandBuilder();  //表名、字段名作为标识符加括号
+                    string strSql = "SELECT " + quote.QuoteIdentifier(strKey) + "," + quote.QuoteIdentifier(strField) + " FROM " + quote.QuoteIdentifier(strTable) + " WHERE " + quote.QuoteIdentifier(strKey) + "=@keyValue";
                     DataTable dt = new DataTable();
                     SqlCommand SqlCmd = new SqlCommand();
                     SqlConnection Connection = new SqlConnection(ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);
