@@ -37,8 +37,9 @@ namespace 人力资源管理
         #endregion
 
         #region 内存变量结构
-        public static string 年份;
-        public static string 月份;
+        // 年份、月份按用户存于Session，供报表、Excel页读取
+        public static string 年份 { get { return (string)HttpContext.Current.Session["工资表制作_年份"]; } set { HttpContext.Current.Session["工资表制作_年份"] = value; } }
+        public static string 月份 { get { return (string)HttpContext.Current.Session["工资表制作_月份"]; } set { HttpContext.Current.Session["工资表制作_月份"] = value; } }
         protected System.Web.UI.WebControls.DropDownList S_年份;
         protected System.Web.UI.WebControls.DropDownList S_月份;
         public memvar m;

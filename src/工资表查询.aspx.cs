@@ -12,8 +12,9 @@ namespace 人力资源管理
     public partial class 工资表查询 : System.Web.UI.Page
     {
         public 工资表查询_表 主表 = new 工资表查询_表();
-        public static string 年份;
-        public static string 月份;
+        // 年份、月份按用户存于Session，供报表、Excel页读取
+        public static string 年份 { get { return (string)HttpContext.Current.Session["工资表查询_年份"]; } set { HttpContext.Current.Session["工资表查询_年份"] = value; } }
+        public static string 月份 { get { return (string)HttpContext.Current.Session["工资表查询_月份"]; } set { HttpContext.Current.Session["工资表查询_月份"] = value; } }
         public struct memvar
         {
             public string 部门名称, 部门编码;

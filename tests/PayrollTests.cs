@@ -74,6 +74,23 @@ public class PayrollTests
     }
 
     [Fact]
+    public void TwoUsersPrintAndExportEachTheirOwnMonth()
+    {
+        var a = site.Login("admin", "admin");
+        var b = site.Login("admin", "admin");
+        foreach (string p in new[] { "工资表制作", "工资表查询" })
+        {
+            string page = a.Post(p + ".aspx", a.Get(p + ".aspx"), ("S_年份", "2026"), ("S_月份", "3"), ("Button1", "查询"));
+            a.Post(p + ".aspx", page, ("Button10", "打印"));
+            b.Post(p + ".aspx", b.Get(p + ".aspx"), ("S_年份", "2027"), ("S_月份", "8"), ("Button1", "查询"));
+            Assert.Contains("2026年3月", a.Get(p + "_rpt.aspx"));
+            a.Post(p + ".aspx", page, ("Button8", "导出Excel"));
+            b.Get(p + ".aspx");
+            Assert.Contains("2026年3月", a.Get(p + "_xls.aspx"));
+        }
+    }
+
+    [Fact]
     public void PayrollQueryListsExportsAndPrintsOnlyTheChosenMonth()
     {
         Site.Sql("INSERT INTO 工资表 (编号,姓名,年,月) VALUES ('CX01','一月',2028,1),('CX02','二月',2028,2);");
