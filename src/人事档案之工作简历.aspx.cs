@@ -462,6 +462,7 @@ namespace 人力资源管理
             if (主表.Rows.Count < 1)
             {
                 信息提示.Value = "请点击\"查询\"按钮，找到需要修改的数据 ！";
+                cnnXSGL.Close();
             }
             else
             {
@@ -871,9 +872,10 @@ namespace 人力资源管理
 
 
 
+                childTableRefresh("");
                 if (信息提示.Value != "")
                 {
-                    childTableRefresh("");
+                    cnnXSGL.Close();
                     return;
                 }
 
@@ -1263,7 +1265,10 @@ namespace 人力资源管理
                 {
                     row["入职日期"] = Request.Form.GetValues("B_入职日期")[i].ToString();
                 }
-                catch { }
+                catch (Exception exc)
+                {
+                    信息提示.Value += "入职日期: " + exc.Message.ToString() + "\\n";
+                }
             }
 
             if (Request.Form.GetValues("B_离职日期")[i].ToString() == "")
@@ -1280,7 +1285,10 @@ namespace 人力资源管理
                 {
                     row["离职日期"] = Request.Form.GetValues("B_离职日期")[i].ToString();
                 }
-                catch { }
+                catch (Exception exc)
+                {
+                    信息提示.Value += "离职日期: " + exc.Message.ToString() + "\\n";
+                }
             }
 
             row["认证"] = 0;

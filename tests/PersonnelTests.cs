@@ -173,6 +173,17 @@ public class PersonnelTests
     }
 
     [Fact]
+    public void AnUnreadableWorkHistoryDateIsRefusedAndTheStoredOneKept()
+    {
+        Person("T4W2", "简历日期部", "日期人", "INSERT INTO 工作简历 (编号,工作单位,入职日期,认证) VALUES ('T4W2','原单位','2003-03-03 00:00:00',0);");
+        var b = site.Login("admin", "admin");
+        const string path = "人事档案之工作简历.aspx";
+        string page = b.Post(path, Open(b, path, "简历日期部"), ("B_入职日期", "abc"), ("Button2", "修改"));
+        Assert.Contains("name=\"信息提示\" value=\"入职日期: ", page);
+        Assert.Equal(new[] { "原单位|2003-03-03 00:00:00" }, Site.Sql("SELECT 工作单位,入职日期 FROM 工作简历 WHERE 编号='T4W2';"));
+    }
+
+    [Fact]
     public void ReportsShowThePerson()
     {
         Person("T4R1", "报表部", "报表人", "INSERT INTO 工作简历 (编号,工作单位,入职日期,认证) VALUES ('T4R1','报表单位','1999-09-09 00:00:00',1);");
