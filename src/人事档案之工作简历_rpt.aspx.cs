@@ -53,9 +53,11 @@ namespace 人力资源管理
             m.部门 = 人事档案之工作简历.部门;
             string selStmt = "select * from 人事档案 where 编号= '" + Session["KeyValue"] + "'";
             主表.查询(selStmt);
+            主表.关闭();
             
             string qryStmt = "SELECT * FROM 工作简历 WHERE " + "编号" + "='" + Session["RelationValue"] + "'";
             子表.查询(qryStmt);      
+            子表.关闭();
         }
         //日期转换为:yyyy.MM.dd
         protected string dtoc(object field)

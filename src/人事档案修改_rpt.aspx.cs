@@ -46,6 +46,7 @@ namespace 人力资源管理
 
                 string selectCmd = "select * from 人事档案 where 编号= @KeyValue";
                 主表.查询(selectCmd, new SqlParameter("@KeyValue", Convert.ToString(Session["KeyValue"])));
+                主表.关闭();
             }
         }
         /// <summary>

@@ -57,6 +57,7 @@ namespace 人力资源管理
 			m.当前日期 = m.年 + "." + m.月 + "." + m.日;
 			var cSql = "select * from 人事档案 where 编号= '" + Convert.ToString(Session["KeyValue"]).Replace("'", "''") + "'";
 			主表.查询(cSql);
+			主表.关闭();
         }
 
         //格式化日期字段

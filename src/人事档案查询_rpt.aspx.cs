@@ -62,6 +62,7 @@ namespace 人力资源管理
                 String sql = "select * from 人事档案 where 编号= '" + Convert.ToString(Session["KeyValue"]).Replace("'", "''") + "'";
 
                 主表.查询(sql);
+                主表.关闭();
 
 
             }

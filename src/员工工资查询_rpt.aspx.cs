@@ -64,9 +64,11 @@ namespace 人力资源管理
 
 			cSql = "select * from 人事档案 where 编号= '" + Convert.ToString(Session["KeyValue"]).Replace("'", "''") + "'";
  			主表.查询(cSql);
+ 			主表.关闭();
   
 			cSql = "SELECT id,编号,部门,姓名,基本工资,岗位津贴,职务津贴,交通费,工龄工资,奖金,应发合计,个人所得税,实发合计,年,月 FROM 工资表 WHERE 编号='" + Convert.ToString(Session["RelationValue"]).Replace("'", "''") + "' ORDER BY 年,月";
  			子表.查询(cSql);
+ 			子表.关闭();
 		}
 
 		// 日期格式转换函数

@@ -73,6 +73,7 @@ namespace 人力资源管理
 			主表.page = Convert.ToInt16(Session["page"]) ;
 			主表.pagesize = Convert.ToInt16(Session["pagesize"]) ;
  		    主表.打开(cSql);
+ 		    主表.关闭();
 		}
 
 
