@@ -96,7 +96,8 @@ namespace 人力资源管理
         //记录曾经插入时，临时用到的RECNO值
         static int tempRecno = 0;
 
-        public static string 部门;
+        // 部门按用户存于Session，供报表页读取
+        public static string 部门 { get { return (string)HttpContext.Current.Session["人事档案之工作简历_部门"]; } set { HttpContext.Current.Session["人事档案之工作简历_部门"] = value; } }
 
         protected void Page_Load(object sender, EventArgs e)
         {

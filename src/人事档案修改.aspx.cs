@@ -34,7 +34,8 @@ namespace 人力资源管理
 
 //************   变量模块 ***************         
 
-   public static string 部门;
+   // 部门按用户存于Session，供报表页读取
+   public static string 部门 { get { return (string)HttpContext.Current.Session["人事档案修改_部门"]; } set { HttpContext.Current.Session["人事档案修改_部门"] = value; } }
       
 //************   事件模块 ***************         
 

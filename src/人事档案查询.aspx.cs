@@ -34,10 +34,9 @@ namespace 人力资源管理
         public memvar m;
 
         /// <summary>
-        /// Static, so this value is shared by every request and every user of the application, not
-        /// just the current page instance.
+        /// Kept per user in the Session, for the report page to read.
         /// </summary>
-        public static string 姓名;
+        public static string 姓名 { get { return (string)HttpContext.Current.Session["人事档案查询_姓名"]; } set { HttpContext.Current.Session["人事档案查询_姓名"] = value; } }
 
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -37,7 +37,8 @@ namespace 人力资源管理
         #endregion
 
         #region 内存变量结构
-        public static string 部门;
+        // 部门按用户存于Session，供报表、Excel页读取
+        public static string 部门 { get { return (string)HttpContext.Current.Session["标准工资管理_部门"]; } set { HttpContext.Current.Session["标准工资管理_部门"] = value; } }
         protected System.Web.UI.WebControls.DropDownList S_部门;
         protected System.Web.UI.WebControls.SqlDataSource SqlDataSource1;
         public memvar m;

@@ -74,7 +74,7 @@ public class PayrollTests
     }
 
     [Fact]
-    public void TwoUsersPrintAndExportEachTheirOwnMonth()
+    public void TwoUsersPrintAndExportEachTheirOwnMonthAndDepartment()
     {
         var a = site.Login("admin", "admin");
         var b = site.Login("admin", "admin");
@@ -88,6 +88,15 @@ public class PayrollTests
             b.Get(p + ".aspx");
             Assert.Contains("2026年3月", a.Get(p + "_xls.aspx"));
         }
+        Site.Sql("INSERT INTO 人事档案 (编号,部门,姓名) VALUES ('BZ11','甲标准部','甲'),('BZ12','乙标准部','乙');");
+        const string s = "标准工资管理.aspx";
+        string standard = a.Post(s, a.Get(s), ("S_部门", "甲标准部"), ("Button1", "查询"));
+        a.Post(s, standard, ("Button10", "打印"));
+        b.Post(s, b.Get(s), ("S_部门", "乙标准部"), ("Button1", "查询"));
+        Assert.Contains("部门：甲标准部", a.Get("标准工资管理_rpt.aspx"));
+        a.Post(s, standard, ("Button8", "导出Excel"));
+        b.Get(s);
+        Assert.Contains("部门：甲标准部", a.Get("标准工资管理_xls.aspx"));
     }
 
     [Fact]

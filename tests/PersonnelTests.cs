@@ -184,6 +184,25 @@ public class PersonnelTests
     }
 
     [Fact]
+    public void TwoUsersPrintEachTheirOwnDepartmentAndName()
+    {
+        Person("T4U1", "甲用户部", "甲用户");
+        Person("T4U2", "乙用户部", "乙用户");
+        var a = site.Login("admin", "admin");
+        var b = site.Login("admin", "admin");
+        foreach (string p in new[] { "人事档案修改", "人事档案之工作简历" })
+        {
+            a.Post(p + ".aspx", Open(a, p + ".aspx", "甲用户部"), ("Button10", "打印"));
+            Open(b, p + ".aspx", "乙用户部");
+            Assert.Contains("部门 甲用户部", a.Get(p + "_rpt.aspx"));
+        }
+        const string q = "人事档案查询.aspx";
+        a.Post(q, a.Post(q, a.Get(q), ("S_姓名", "甲用户"), ("Button1", "查询")), ("Button10", "打印"));
+        b.Post(q, b.Get(q), ("S_姓名", "乙用户"), ("Button1", "查询"));
+        Assert.Contains("姓名 甲用户", a.Get("人事档案查询_rpt.aspx"));
+    }
+
+    [Fact]
     public void ReportsShowThePerson()
     {
         Person("T4R1", "报表部", "报表人", "INSERT INTO 工作简历 (编号,工作单位,入职日期,认证) VALUES ('T4R1','报表单位','1999-09-09 00:00:00',1);");
