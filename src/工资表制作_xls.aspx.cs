@@ -215,6 +215,7 @@ namespace 人力资源管理
                 数据连接.Close();
             }
             catch {
+                数据连接.Close();
                 count = -1;               // 返回-1表示打开表时出现错误
             }
 
@@ -237,6 +238,7 @@ namespace 人力资源管理
                 count = 1;
             }
             catch {
+                数据连接.Close();
                 count = -1;
             }
             return count;
@@ -278,6 +280,7 @@ namespace 人力资源管理
                 count = 1;
             }
             catch {
+                数据连接.Close();
                 count = -1;
             }
             return count;

@@ -121,6 +121,7 @@ namespace 人力资源管理
 			}
 			catch
 			{
+				数据连接.Close();
 				count = -1;
 			}
 			return count;
@@ -140,6 +141,7 @@ namespace 人力资源管理
 			}
 			catch
 			{
+				数据连接.Close();
 				count = -1;
 			}
 			return count;
@@ -186,6 +188,7 @@ namespace 人力资源管理
 			}
 			catch
 			{
+				数据连接.Close();
 				count = -1;
 			}
 			return count;

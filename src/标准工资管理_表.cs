@@ -113,6 +113,7 @@ namespace 人力资源管理
 			}
 			catch 
 			{
+				数据连接.Close();
 				count = -1; 
 			};
 			return count ;
@@ -132,6 +133,7 @@ namespace 人力资源管理
 			}
 			catch 
 			{
+				数据连接.Close();
 				count = -1; 
 			};
 			return count ;
@@ -175,6 +177,7 @@ namespace 人力资源管理
 			}
 			catch
 			{
+				数据连接.Close();
 				count = -1; 
 			};
 			return count ;
