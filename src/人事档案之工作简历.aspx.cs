@@ -96,7 +96,8 @@ namespace 人力资源管理
         //记录曾经插入时，临时用到的RECNO值
         static int tempRecno = 0;
 
-        public static string 部门;
+        // 部门按用户存于Session，供报表页读取
+        public static string 部门 { get { return (string)HttpContext.Current.Session["人事档案之工作简历_部门"]; } set { HttpContext.Current.Session["人事档案之工作简历_部门"] = value; } }
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -462,6 +463,7 @@ namespace 人力资源管理
             if (主表.Rows.Count < 1)
             {
                 信息提示.Value = "请点击\"查询\"按钮，找到需要修改的数据 ！";
+                cnnXSGL.Close();
             }
             else
             {
@@ -871,9 +873,10 @@ namespace 人力资源管理
 
 
 
+                childTableRefresh("");
                 if (信息提示.Value != "")
                 {
-                    childTableRefresh("");
+                    cnnXSGL.Close();
                     return;
                 }
 
@@ -1263,7 +1266,10 @@ namespace 人力资源管理
                 {
                     row["入职日期"] = Request.Form.GetValues("B_入职日期")[i].ToString();
                 }
-                catch { }
+                catch (Exception exc)
+                {
+                    信息提示.Value += "入职日期: " + exc.Message.ToString() + "\\n";
+                }
             }
 
             if (Request.Form.GetValues("B_离职日期")[i].ToString() == "")
@@ -1280,7 +1286,10 @@ namespace 人力资源管理
                 {
                     row["离职日期"] = Request.Form.GetValues("B_离职日期")[i].ToString();
                 }
-                catch { }
+                catch (Exception exc)
+                {
+                    信息提示.Value += "离职日期: " + exc.Message.ToString() + "\\n";
+                }
             }
 
             row["认证"] = 0;
