@@ -322,7 +322,10 @@ namespace 人力资源管理
                 catch{ }
                 try { 主表.Rows[0]["说明"] = Request.Form.GetValues("_说明")[i].ToString(); }
                 catch { }
-                主表.保存();
+                if (主表.保存() == -1)
+                {
+                    信息提示.Value = "未能完成修改 ！";
+                }
                 主表.关闭();
 
             }

@@ -301,7 +301,7 @@ namespace 人力资源管理
 				try { 主表.Rows[0]["员工人数"] = Convert.ToDouble(Request.Form.GetValues("_员工人数")[i]); } catch { if (Request.Form.GetValues("_员工人数")[i] != "") HiddenField1.Value = "员工人数格式不正确 ！ "; }
 				try { 主表.Rows[0]["备注"] = Request.Form.GetValues("_备注")[i].ToString(); } catch { }
 
-				主表.保存();
+				if (主表.保存() == -1) HiddenField1.Value = "未能完成修改 ！";
 				主表.关闭();
 
 			}

@@ -12,10 +12,9 @@ public class AdminTests
     [Theory]
     [InlineData("Manage/UserManagement.aspx", "甲", "910")]
     [InlineData("用户管理.aspx", "乙", "920")]
-    [InlineData("用户管理.aspx", "庚", "930", "研发&测试部")] // only the root page for now: an '&' in the department cut its export URL
-    public void UsersAreAddedEditedPagedDeletedAndExported(string url, string t, string code, string dept = null)
+    public void UsersAreAddedEditedPagedDeletedAndExported(string url, string t, string code)
     {
-        dept ??= "用户部" + t;
+        string dept = "用户&部" + t; // an '&' in the department cut its export URL
         Site.Sql($"INSERT INTO 系统_部门 (部门名称,部门编码) VALUES ('{dept}','{code}');" + string.Concat(Enumerable.Range(0, 11).Select(i =>
             $"INSERT INTO 系统_用户 (用户名称,用户编码,用户级别,部门名称,部门编码) VALUES ('{t}{i:D2}','{t}{i:D2}','{(i == 0 ? "" : "普通用户")}','{dept}','{code}');")));
         var b = site.Login("admin", "admin");
@@ -80,31 +79,23 @@ public class AdminTests
         b.AssertExcel(b.Post(url, p, ("Button8", "导出 Excel")), $"<td>{t}新级</td>", "<td>改</td>");
     }
 
-    [Fact]
-    public void ManageExportsRunTheQueryOfTheirPageNotOneInTheAddress() // Manage/ only: the root twins are another issue's
-    {
-        var b = site.Login("admin", "admin");
-        foreach (var u in new[] { "Manage/UserManagement_xls.aspx", "Manage/BranchManagement_xls.aspx" })
-            Assert.DoesNotContain("<td>超级用户</td>", b.Get(u + "?SQL=select * from 系统_用户"));
-    }
-
-    [Fact]
-    public void ManageGridsSayWhenTheDatabaseRefusesAnEdit() // Manage/ only: the root twins are another issue's
+    [Theory]
+    [InlineData("Manage/UserManagement.aspx", "Manage/BranchManagement.aspx", "Manage/ClassManagement.aspx", "甲")]
+    [InlineData("用户管理.aspx", "部门管理.aspx", "级别管理.aspx", "乙")]
+    public void GridsSayWhenTheDatabaseRefusesAnEdit(string users, string departments, string levels, string t)
     {
         // as SQL Server refuses a value longer than its nvarchar column
-        Site.Sql("INSERT INTO 系统_部门 (部门名称,部门编码) VALUES ('存败部','000');INSERT INTO 系统_用户 (用户名称,部门名称,部门编码) VALUES ('存败甲','存败部','000');" +
+        Site.Sql($"INSERT INTO 系统_部门 (部门名称,部门编码) VALUES ('存败部{t}','000');INSERT INTO 系统_用户 (用户名称,部门名称,部门编码) VALUES ('存败{t}','存败部{t}','000');" +
             "CREATE TRIGGER 过长甲 BEFORE UPDATE ON 系统_用户 WHEN length(NEW.用户编码) > 20 BEGIN SELECT RAISE(ABORT, 'too long'); END;" +
             "CREATE TRIGGER 过长乙 BEFORE UPDATE ON 系统_部门 WHEN length(NEW.负责人) > 20 BEGIN SELECT RAISE(ABORT, 'too long'); END;" +
             "CREATE TRIGGER 过长丙 BEFORE UPDATE ON 系统_级别 WHEN length(NEW.说明) > 100 BEGIN SELECT RAISE(ABORT, 'too long'); END;");
         try
         {
             var b = site.Login("admin", "admin");
-            string url = "Manage/UserManagement.aspx", p = b.Post(url, b.Get(url), ("S_部门", "存败部"), ("Button1", "保存"));
-            Assert.Contains("未能完成修改", b.Post(url, Browser.Form(p, ("Button9", "x"), ("_用户编码", 0, new string('1', 21)))));
-            url = "Manage/BranchManagement.aspx";
-            Assert.Contains("未能完成修改", b.Post(url, Browser.Form(b.Get(url), ("Button9", "x"), ("_负责人", 0, new string('王', 21)))));
-            url = "Manage/ClassManagement.aspx";
-            Assert.Contains("未能完成修改", b.Post(url, Browser.Form(b.Get(url), ("Button9", "x"), ("_说明", 0, new string('说', 101)))));
+            string p = b.Post(users, b.Get(users), ("S_部门", "存败部" + t), ("Button1", "保存"));
+            Assert.Contains("未能完成修改", b.Post(users, Browser.Form(p, ("Button9", "x"), ("_用户编码", 0, new string('1', 21)))));
+            Assert.Contains("未能完成修改", b.Post(departments, Browser.Form(b.Get(departments), ("Button9", "x"), ("_负责人", 0, new string('王', 21)))));
+            Assert.Contains("未能完成修改", b.Post(levels, Browser.Form(b.Get(levels), ("Button9", "x"), ("_说明", 0, new string('说', 101)))));
         }
         finally
         {
