@@ -49,11 +49,11 @@ public class 人事档案之工作简历_表 : DataTable
 			数据连接.Open();
 			sqlCmd.Connection = 数据连接;
 			sqlCmd.CommandText = sqlCount;
-			object a = sqlCmd.ExecuteScalar();
-			if (a != null) {
+			object obj = sqlCmd.ExecuteScalar();
+			if (obj != null) {
 				// The unboxing cast assumes count(*) returns an int.
-				rowCount = (int)a;
-				pageCount = (int)Math.Ceiling((double)rowCount / pagesize);
+				rowCount = (int)obj;
+				pageCount = (int)Math.Ceiling(rowCount / pagesize);
 				// A negative page selects the last page, e.g. 25 rows at pagesize 10 give
 				// pageCount 3 and page 2; with no rows it falls back to 0.
 				if (page < 0) page = pageCount - 1;

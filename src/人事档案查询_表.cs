@@ -59,7 +59,7 @@ namespace 人力资源管理
                     rowCount = (int)Val;
                     // Rounds up, e.g. 25 rows with pagesize 10 gives 3 pages; with 0 rows
                     // pageCount is 0.
-                    pageCount = (int)System.Math.Ceiling((double)rowCount / (double)pagesize);
+                    pageCount = (int)System.Math.Ceiling(rowCount / pagesize);
                     // A negative page means the last page; with no rows that gives -1, so the
                     // second line clamps it to 0.
                     if (page < 0) page = pageCount - 1;

@@ -61,7 +61,7 @@ namespace 人力资源管理
 
 		public bool 连接()
 		{
-			bool flag = true ;
+			bool bResult = true ;
 			数据连接 = new SqlConnection(ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString) ;
 			try 	
 			{ 
@@ -69,14 +69,14 @@ namespace 人力资源管理
 			}
 			catch ( Exception  oErr) 
 			{
-				flag = false ;
+				bResult = false ;
 				sqlError = oErr.Message.ToString() ;
 				sqlError = sqlError.Replace("\r","");
 				sqlError = sqlError.Replace("\n","\\n");
 			};
-			return flag ;
+			return bResult ;
 		}
-		// 按查询条件分页打开数据表
+		//打开方法的重载,提取全部( rowCount <= 0)或Top rowCount的记录
 		public int 打开(string sql,int rowCount)
 		{
 			数据适配器.SelectCommand = new SqlCommand(sql,数据连接);

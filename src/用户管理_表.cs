@@ -53,7 +53,7 @@ namespace 人力资源管理
                 if(Val!=null)
                 {
                     rowCount=(int)Val;
-                    pageCount=(int)System.Math.Ceiling((double)rowCount/(double)pagesize);
+                    pageCount=(int)System.Math.Ceiling(rowCount/pagesize);
                     // A page of -1 requests the last page; when there are no rows it is clamped to
                     // 0.
                     if(page<0) page=pageCount-1;
@@ -141,7 +141,7 @@ namespace 人力资源管理
         {
             try
             {
-                // Does not close the connection, unlike the other tables' 保存; call 关闭 afterwards.
+                // Does not close the connection; call 关闭 afterwards.
                 this.count = 数据适配器.Update(this);
                 return count;
             }

@@ -71,11 +71,11 @@ namespace 人力资源管理
                 this.数据连接.Open();
                 this.sqlCmd.Connection = this.数据连接;
                 this.sqlCmd.CommandText = this.sqlCount;
-                object obj2 = this.sqlCmd.ExecuteScalar();
-                if (obj2 != null)
+                object obj = this.sqlCmd.ExecuteScalar();
+                if (obj != null)
                 {
-                    this.rowCount = (int) obj2;
-                    this.pageCount = (int) Math.Ceiling((double) (this.rowCount / ((double) this.pagesize)));
+                    this.rowCount = (int) obj;
+                    this.pageCount = (int) Math.Ceiling(this.rowCount / this.pagesize);
                     if (this.page < 0)
                     {
                         this.page = this.pageCount - 1;

@@ -127,8 +127,7 @@ namespace 人力资源管理
         //刷新数据绑定
         public int 刷新(string cSql)
         {
-            // Uses the adapter from an earlier 打开; called before that, the adapter is null and the
-            // call throws.
+            // Needs an adapter from an earlier 打开 or 查询.
             数据适配器.SelectCommand.CommandText = cSql;
             this.Clear();
             try

@@ -44,7 +44,7 @@ namespace 人力资源管理.SOA
                     数据适配器.Update(this);
                 }
                 数据连接.Close();
-                pageCount = (int)Math.Ceiling((Double)count / (Double)pageSize);
+                pageCount = (int)Math.Ceiling((Double)count / pageSize);
             }
             catch
             {
@@ -70,12 +70,12 @@ namespace 人力资源管理.SOA
                 数据连接.Open();
                 sqlCmd.Connection = 数据连接;
                 sqlCmd.CommandText = sqlCount;
-                object img = sqlCmd.ExecuteScalar();
+                object obj = sqlCmd.ExecuteScalar();
                 数据连接.Close();
-                if (img != null)
+                if (obj != null)
                 {
-                    pageCount = (int)img;
-                    pageCount = (int)Math.Ceiling((Double)pageCount / (Double)pageSize);
+                    pageCount = (int)obj;
+                    pageCount = (int)Math.Ceiling((Double)pageCount / pageSize);
                 }
                 else
                 {
