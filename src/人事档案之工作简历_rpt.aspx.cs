@@ -64,16 +64,14 @@ namespace 人力资源管理
         {
             if (field == DBNull.Value) return "";
             DateTime t = System.Convert.ToDateTime(field);
-            string str = t.ToString("yyyy.MM.dd");
-            return str;
+            return t.ToString("yyyy.MM.dd");
         }
         //日期转换为:yyyy.MM.dd HH:mm:ss
         protected string ttoc(object field)
         {
             if (field == DBNull.Value) return "";
             DateTime t = System.Convert.ToDateTime(field);
-            string str = t.ToString("yyyy.MM.dd HH:mm:ss");
-            return str;
+            return t.ToString("yyyy.MM.dd HH:mm:ss");
         }
         public string 加密(string cText)
         {

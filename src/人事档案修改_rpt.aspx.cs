@@ -63,8 +63,7 @@ namespace 人力资源管理
             else
             {
                 DateTime d = Convert.ToDateTime(field);
-                string dStr = d.ToString("yyyy.MM.dd");
-                return dStr;
+                return d.ToString("yyyy.MM.dd");
             }
         }
         /// <summary>
@@ -81,8 +80,7 @@ namespace 人力资源管理
             else
             {
                 DateTime d = Convert.ToDateTime(field);
-                string dStr = d.ToString("yyyy.MM.dd HH:mm:ss");
-                return dStr;
+                return d.ToString("yyyy.MM.dd HH:mm:ss");
             }
         }
 

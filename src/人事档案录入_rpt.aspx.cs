@@ -67,10 +67,8 @@ namespace 人力资源管理
                 return "";
             }
             DateTime myDate;
-            string cDate;
             myDate = Convert.ToDateTime(field);
-            cDate = myDate.ToString("yyyy.MM.dd");
-            return cDate;
+            return myDate.ToString("yyyy.MM.dd");
         }
 
         //格式化日期时间字段
@@ -80,13 +78,11 @@ namespace 人力资源管理
                 return "";
             }
             DateTime myDate;
-            string cDate;
             myDate = Convert.ToDateTime(field);
-            cDate = myDate.ToString("yyyy.MM.dd HH:mm:ss");
-            return cDate;
+            return myDate.ToString("yyyy.MM.dd HH:mm:ss");
         }
 
-        //字段序列化
+        //加密函数
         public string 加密(string cText)
         {
             cText = 系统.加密(cText);

@@ -78,8 +78,7 @@ namespace 人力资源管理
             else
             {
                 System.DateTime h = System.Convert.ToDateTime(field);
-                String s = h.ToString("yyyy.MM.dd");
-                return s;
+                return h.ToString("yyyy.MM.dd");
             }
         }
 
@@ -91,8 +90,7 @@ namespace 人力资源管理
             else
             {
                 System.DateTime h = System.Convert.ToDateTime(field);
-                String s = h.ToString("yyyy.MM.dd HH:mm:ss");
-                return s;
+                return h.ToString("yyyy.MM.dd HH:mm:ss");
             }
         }
 

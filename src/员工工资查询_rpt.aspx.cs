@@ -81,8 +81,7 @@ namespace 人力资源管理
 			else
 			{
 				DateTime val = Convert.ToDateTime(field) ;
-				string dateString = val.ToString("yyyy.MM.dd");
-				return dateString ; 
+				return val.ToString("yyyy.MM.dd");
 			}
 		}
 		
@@ -96,8 +95,7 @@ namespace 人力资源管理
 			else
 			{
 				DateTime val = Convert.ToDateTime(field) ;
-				string dateString = val.ToString("yyyy.MM.dd HH:mm:ss");
-				return dateString ; 
+				return val.ToString("yyyy.MM.dd HH:mm:ss");
 			}
 		}
 

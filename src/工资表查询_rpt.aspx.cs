@@ -70,8 +70,7 @@ namespace 人力资源管理
             else
             {
                 DateTime time = Convert.ToDateTime(field);
-                string str = time.ToString("yyyy.MM.dd");
-                return str;
+                return time.ToString("yyyy.MM.dd");
             }
         }
     }

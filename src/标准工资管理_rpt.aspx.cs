@@ -83,8 +83,7 @@ namespace 人力资源管理
 			else
 			{
 				DateTime val = Convert.ToDateTime(field) ;
-				string dateString = val.ToString("yyyy.MM.dd");
-				return dateString ;
+				return val.ToString("yyyy.MM.dd");
 			}
 		}
 
