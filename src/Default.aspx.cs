@@ -50,7 +50,7 @@ namespace 人力资源管理
             DataAdapter1.SelectCommand.Parameters.AddWithValue("@username", evk_username.Text);
             SqlCommandBuilder DataCommandBuilder1 = new SqlCommandBuilder(DataAdapter1);
             
-            SqlCommand test = new SqlCommand();
+            SqlCommand sqlCmd = new SqlCommand();
             try
             {
                 connection.Open();
@@ -89,14 +89,14 @@ namespace 人力资源管理
 
                             if (DataTable1.Rows[0]["用户级别"].ToString().Trim() != "超级用户")
                             {
-                                test.Connection = connection; 
-                                test.CommandText = "select count(*) from 系统_权限 where 系统标识='RK_3Q516YHW2' and " +
+                                sqlCmd.Connection = connection; 
+                                sqlCmd.CommandText = "select count(*) from 系统_权限 where 系统标识='RK_3Q516YHW2' and " +
                                 "(用户级别=@userclass or  用户名称=@username)";
-                                test.Parameters.Clear();
-                                test.Parameters.AddWithValue("@userclass", DataTable1.Rows[0]["用户级别"].ToString().Trim());
-                                test.Parameters.AddWithValue("@username", DataTable1.Rows[0]["用户名称"].ToString().Trim());
+                                sqlCmd.Parameters.Clear();
+                                sqlCmd.Parameters.AddWithValue("@userclass", DataTable1.Rows[0]["用户级别"].ToString().Trim());
+                                sqlCmd.Parameters.AddWithValue("@username", DataTable1.Rows[0]["用户名称"].ToString().Trim());
 
-                                object count1 = test.ExecuteScalar();
+                                object count1 = sqlCmd.ExecuteScalar();
                                 if ((count1 == null || Convert.ToInt16(count1) == 0))
                                 {
                                     信息提示.Value = "缺少必要的访问权限 ！  ";
@@ -116,12 +116,12 @@ namespace 人力资源管理
 
                                 string IPADD              =  System.Web.HttpContext.Current.Request.UserHostAddress;  
 
-                                test.Connection = connection;      
-                                test.CommandText = "INSERT INTO 系统_日志 (系统标识,用户名称,操作,IP地址) VALUES ('RK_3Q516YHW2',@username,'登录',@ip)";
-                                test.Parameters.Clear();
-                                test.Parameters.AddWithValue("@username", DataTable1.Rows[0]["用户名称"].ToString().Trim());
-                                test.Parameters.AddWithValue("@ip", IPADD ?? "");
-                                test.ExecuteNonQuery();
+                                sqlCmd.Connection = connection;      
+                                sqlCmd.CommandText = "INSERT INTO 系统_日志 (系统标识,用户名称,操作,IP地址) VALUES ('RK_3Q516YHW2',@username,'登录',@ip)";
+                                sqlCmd.Parameters.Clear();
+                                sqlCmd.Parameters.AddWithValue("@username", DataTable1.Rows[0]["用户名称"].ToString().Trim());
+                                sqlCmd.Parameters.AddWithValue("@ip", IPADD ?? "");
+                                sqlCmd.ExecuteNonQuery();
 
                                 信息提示.Value = "";                                
                                 Response.Redirect("Menu/MainMenu.aspx");
@@ -141,12 +141,12 @@ namespace 人力资源管理
                                 
                                 string IPADD              =  System.Web.HttpContext.Current.Request.UserHostAddress;  
                                 
-                                test.Connection = connection;    
-                                test.CommandText = "INSERT INTO 系统_日志 (系统标识,用户名称,操作,IP地址) VALUES ('RK_3Q516YHW2',@username,'登录',@ip)";
-                                test.Parameters.Clear();
-                                test.Parameters.AddWithValue("@username", DataTable1.Rows[0]["用户名称"].ToString().Trim());
-                                test.Parameters.AddWithValue("@ip", IPADD ?? "");
-                                test.ExecuteNonQuery();
+                                sqlCmd.Connection = connection;    
+                                sqlCmd.CommandText = "INSERT INTO 系统_日志 (系统标识,用户名称,操作,IP地址) VALUES ('RK_3Q516YHW2',@username,'登录',@ip)";
+                                sqlCmd.Parameters.Clear();
+                                sqlCmd.Parameters.AddWithValue("@username", DataTable1.Rows[0]["用户名称"].ToString().Trim());
+                                sqlCmd.Parameters.AddWithValue("@ip", IPADD ?? "");
+                                sqlCmd.ExecuteNonQuery();
 
                                 信息提示.Value = "";
                                 Response.Redirect("Menu/MainMenu.aspx");

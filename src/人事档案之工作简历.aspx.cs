@@ -151,16 +151,16 @@ namespace 人力资源管理
 
                 if (Request.Cookies["RSDAZGZJL_BM"] != null)
                 {
-                    string strTemp = HttpUtility.UrlDecode(Request.Cookies["RSDAZGZJL_BM"].Value).Trim();
+                    string cookie = HttpUtility.UrlDecode(Request.Cookies["RSDAZGZJL_BM"].Value).Trim();
                     try
                     {
-                        S_部门.SelectedIndex = Convert.ToInt16(strTemp);
+                        S_部门.SelectedIndex = Convert.ToInt16(cookie);
                     }
                     catch
                     {
                         for (int t = 0; t < S_部门.Items.Count; t++)
                         {
-                            if (S_部门.Items[t].Text.Trim() == strTemp)
+                            if (S_部门.Items[t].Text.Trim() == cookie)
                             {
                                 S_部门.SelectedIndex = t;
                                 break;
@@ -357,7 +357,7 @@ namespace 人力资源管理
         protected int openDataTable()
         {
             string strSQLString = "SELECT * FROM 人事档案 WHERE 部门='" + S_部门.Text.Replace("'", "''") + "'";
-            int temp = 主表.打开(strSQLString);
+            int c = 主表.打开(strSQLString);
             页数.Value = 主表.pageCount.ToString();
             if (主表.Rows.Count > 0)
             {
@@ -368,7 +368,7 @@ namespace 人力资源管理
                 strSQLString = "SELECT TOP 0 * FROM 工作简历";
             }
             子表.打开(strSQLString, -1);
-            return temp;
+            return c;
         }
 
         //加密处理
@@ -446,12 +446,12 @@ namespace 人力资源管理
                 return;
             }
 
-            SqlDataAdapter adp2 = new SqlDataAdapter(strSQLString, cnnXSGL);
+            SqlDataAdapter adp = new SqlDataAdapter(strSQLString, cnnXSGL);
             主表.Clear();
 
             try
             {
-                adp2.Fill(0, 1, 主表);
+                adp.Fill(0, 1, 主表);
             }
             catch (Exception exc)
             {
@@ -886,25 +886,25 @@ namespace 人力资源管理
 
                 try
                 {
-                    SqlCommandBuilder cb = new SqlCommandBuilder(adp2);
-                    adp2.SelectCommand = new SqlCommand(strSQLString, cnnXSGL, odbTran);
-                    adp2.UpdateCommand = cb.GetUpdateCommand();
-                    adp2.Update(主表);
+                    SqlCommandBuilder cb = new SqlCommandBuilder(adp);
+                    adp.SelectCommand = new SqlCommand(strSQLString, cnnXSGL, odbTran);
+                    adp.UpdateCommand = cb.GetUpdateCommand();
+                    adp.Update(主表);
 
                     //更新从表数据
 
                     strSQLString = "SELECT * FROM 工作简历 WHERE 编号='" + 主表.Rows[0]["编号"].ToString().Replace("'", "''") + "'";
                     childTableRefresh("");
 
-                    adp2 = new SqlDataAdapter(strSQLString, cnnXSGL);
-                    cb = new SqlCommandBuilder(adp2);
-                    adp2.SelectCommand = new SqlCommand(strSQLString, cnnXSGL, odbTran);
-                    adp2.DeleteCommand = cb.GetDeleteCommand();
-                    adp2.InsertCommand = cb.GetInsertCommand();
-                    adp2.UpdateCommand = cb.GetUpdateCommand();
+                    adp = new SqlDataAdapter(strSQLString, cnnXSGL);
+                    cb = new SqlCommandBuilder(adp);
+                    adp.SelectCommand = new SqlCommand(strSQLString, cnnXSGL, odbTran);
+                    adp.DeleteCommand = cb.GetDeleteCommand();
+                    adp.InsertCommand = cb.GetInsertCommand();
+                    adp.UpdateCommand = cb.GetUpdateCommand();
 
 
-                    adp2.Fill(子表更新);
+                    adp.Fill(子表更新);
 
 
                     for (int i = 0; i < 子表.Rows.Count; i++)
@@ -927,7 +927,7 @@ namespace 人力资源管理
                             子表更新.Rows[i].Delete();
                         }
                     }
-                    adp2.Update(子表更新);
+                    adp.Update(子表更新);
                     
                     odbTran.Commit();
                     信息提示.Value = "数据提交成功 ！";

@@ -256,9 +256,9 @@ protected void clear()
 protected int openDataTable()
 { 
  string cmdText="SELECT * FROM 人事档案 WHERE 部门='"+S_部门.Text.Replace("'", "''")+"'";
- int colCount=主表.打开(cmdText);
+ int c=主表.打开(cmdText);
  主表.关闭();
- return colCount;
+ return c;
 }
 //*******************************
 public string 加密(string cText)
@@ -711,8 +711,8 @@ protected void Button2_Click(object sender, EventArgs e)
                 {
                     try
                     {
-                        BinaryReader F = new BinaryReader(this._照片1.FileContent);
-                        row["照片1"] = F.ReadBytes((int)this._照片1.FileContent.Length);
+                        BinaryReader reader = new BinaryReader(this._照片1.FileContent);
+                        row["照片1"] = reader.ReadBytes((int)this._照片1.FileContent.Length);
                     }
                     catch (Exception tableErr)
                     {
@@ -738,8 +738,8 @@ protected void Button2_Click(object sender, EventArgs e)
                 {
                     try
                     {
-                        BinaryReader F = new BinaryReader(this._照片2.FileContent);
-                        row["照片2"] = F.ReadBytes((int)this._照片2.FileContent.Length);
+                        BinaryReader reader = new BinaryReader(this._照片2.FileContent);
+                        row["照片2"] = reader.ReadBytes((int)this._照片2.FileContent.Length);
                     }
                     catch (Exception tableErr)
                     {

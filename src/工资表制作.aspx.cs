@@ -219,8 +219,8 @@ namespace 人力资源管理
         protected void Button3_Click(object sender, System.EventArgs e)
         {
 
-            var sqlCmd = "DELETE FROM 工资表 WHERE ID='" + (Request.Form["关键字值"] ?? "").Replace("'", "''") + "'";
-            主表.删除(sqlCmd);
+            var cSql = "DELETE FROM 工资表 WHERE ID='" + (Request.Form["关键字值"] ?? "").Replace("'", "''") + "'";
+            主表.删除(cSql);
             主表.pagesize = Convert.ToInt16(每页行数.Text);
             主表.page = Convert.ToInt16(this.页码.Value);
             openDataTable();
@@ -442,7 +442,7 @@ namespace 人力资源管理
             系统.newTable.Rows.Clear();
         }
 
-        //字段序列化
+        //加密函数
         public string 加密(string cText)
         {
             cText = 系统.加密(cText);

@@ -296,16 +296,16 @@ namespace 人力资源管理
         protected int openDataTable()
         {
             string SQL_Select;
-            int lqrc;
+            int n;
 
             SQL_Select = "SELECT * FROM 工资表 " +
                 "WHERE 年='" + S_年份.Text.Replace("'", "''") + "' and 月='" + S_月份.Text.Replace("'", "''") + "'";
 
-            lqrc = 主表.打开(SQL_Select);
+            n = 主表.打开(SQL_Select);
             主表.关闭();
             系统.isNewRow = false;
 
-            return lqrc;
+            return n;
         }
 
         /// <summary>

@@ -47,8 +47,8 @@ namespace 人力资源管理
                 string userAgent = Request.ServerVariables["http_user_agent"].ToLower();
                 if (userAgent.IndexOf("firefox") >= 0)//兼容不同浏览器在页面保持名字一致
                 {
-                    口令加密.Base64 apand = new 口令加密.Base64();
-                    fileName = "=?GB2312?B?" + apand.ToBase64(fileName) + "?=";
+                    口令加密.Base64 b64 = new 口令加密.Base64();
+                    fileName = "=?GB2312?B?" + b64.ToBase64(fileName) + "?=";
                 }
                 else if (userAgent.IndexOf("safari") >= 0 && userAgent.IndexOf(" version/5") >= 0)
                 {

@@ -16,27 +16,27 @@ namespace 人力资源管理
 
         protected void LinkButton1_Click(object sender, EventArgs e)
         {
-            string str3;
-            string str = base.Server.MapPath(@"DownLoad_3Q5173BM3/") + "易维清源代码生成软件数据结构清单.DOC";
-            FileInfo info = new FileInfo(str);
+            string filename;
+            string fullFileName = base.Server.MapPath(@"DownLoad_3Q5173BM3/") + "易维清源代码生成软件数据结构清单.DOC";
+            FileInfo info = new FileInfo(fullFileName);
             if (info.Exists)
             {
-                str3 = info.Name;
-                string str2 = (base.Request.ServerVariables["http_user_agent"] ?? "").ToLower();
-                if (str2.IndexOf("firefox") >= 0)
+                filename = info.Name;
+                string http_user_agent = (base.Request.ServerVariables["http_user_agent"] ?? "").ToLower();
+                if (http_user_agent.IndexOf("firefox") >= 0)
                 {
-                    Base64 base2 = new Base64();
-                    str3 = "=?GB2312?B?" + base2.ToBase64(str3) + "?=";
+                    Base64 bas = new Base64();
+                    filename = "=?GB2312?B?" + bas.ToBase64(filename) + "?=";
                     base.Response.AddHeader("content-type", "application/x-msdownload");
                 }
-                else if ((str2.IndexOf("safari") >= 0) && (str2.IndexOf(" version/") >= 0))
+                else if ((http_user_agent.IndexOf("safari") >= 0) && (http_user_agent.IndexOf(" version/") >= 0))
                 {
                     base.Response.AddHeader("content-type", "application/octet-stream");
                 }
                 else
                 {
-                    str3 = HttpUtility.UrlEncode(str3, Encoding.UTF8);
-                    str3 = str3.Replace("+", " ");
+                    filename = HttpUtility.UrlEncode(filename, Encoding.UTF8);
+                    filename = filename.Replace("+", " ");
                     base.Response.AddHeader("content-type", "application/x-msdownload");
                 }
                 FileStream stream = new FileStream(base.Server.MapPath(@"DownLoad_3Q5173BM3/") + info.Name, FileMode.Open, FileAccess.Read, FileShare.Read);
@@ -45,7 +45,7 @@ namespace 人力资源管理
                 stream.Close();
                 base.Response.Charset = "UTF-8";
                 base.Response.AddHeader("content-type", "application/x-msdownload");
-                base.Response.AddHeader("Content-Disposition", "attachment;filename=" + str3);
+                base.Response.AddHeader("Content-Disposition", "attachment;filename=" + filename);
                 base.Response.AddHeader("Content-Length", buffer.Length.ToString());
                 base.Response.BinaryWrite(buffer);
                 base.Response.Flush();

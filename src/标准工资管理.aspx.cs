@@ -195,8 +195,8 @@ namespace 人力资源管理
         protected void Button3_Click(object sender, System.EventArgs e)
         {
 
-            var sqlCmd = "DELETE FROM 人事档案 WHERE 编号='" + (Request.Form["关键字值"] ?? "").Replace("'", "''") + "'";
-            主表.删除(sqlCmd);
+            var cSql = "DELETE FROM 人事档案 WHERE 编号='" + (Request.Form["关键字值"] ?? "").Replace("'", "''") + "'";
+            主表.删除(cSql);
             主表.pagesize = Convert.ToInt16(每页行数.Text);
             主表.page = Convert.ToInt16(this.页码.Value);
             openDataTable();
@@ -412,7 +412,7 @@ namespace 人力资源管理
             系统.newTable.Rows.Clear();
         }
 
-        //字段序列化
+        //加密函数
         public string 加密(string cText)
         {
             cText = 系统.加密(cText);

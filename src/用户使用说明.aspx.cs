@@ -51,16 +51,16 @@ namespace 人力资源管理
                 }
 
                 FileStream reader = new FileStream((Server.MapPath("DownLoad_3Q5173BM3/") + file.Name), System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
-                byte[] temp = new byte[reader.Length];
+                byte[] bytes = new byte[reader.Length];
 
-                reader.Read(temp, 0, temp.Length);
+                reader.Read(bytes, 0, bytes.Length);
                 reader.Close();
                 Response.Charset = "UTF-8";
 
                 Response.AddHeader("content-type", "application/x-msdownload");
                 Response.AddHeader("Content-Disposition", "attachment;filename=" + fileName);
-                Response.AddHeader("Content-Length", temp.Length.ToString());
-                Response.BinaryWrite(temp);
+                Response.AddHeader("Content-Length", bytes.Length.ToString());
+                Response.BinaryWrite(bytes);
                 Response.Flush();
                 Response.Clear();
                 Response.End();

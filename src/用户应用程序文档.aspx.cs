@@ -36,15 +36,15 @@ namespace 人力资源管理
             if (fi.Exists)
             {
                 String fileName = fi.Name;
-                String excelName = (Request.ServerVariables["http_user_agent"] ?? "").ToLower();
-                if (excelName.IndexOf("firefox") >= 0)
+                String userAgent = (Request.ServerVariables["http_user_agent"] ?? "").ToLower();
+                if (userAgent.IndexOf("firefox") >= 0)
                 {
                     Base64 Ba = new Base64();
                     fileName = "=?GB2312?B?" + Ba.ToBase64(fileName) + "?=";
 
                     Response.AddHeader("content-type", "application/x-msdownload");
                 }
-                else if (excelName.IndexOf("safari") >= 0 && excelName.IndexOf(" version/") >= 0)
+                else if (userAgent.IndexOf("safari") >= 0 && userAgent.IndexOf(" version/") >= 0)
                 {
                     Response.AddHeader("content-type", "application/octet-stream");
                 }

@@ -488,8 +488,8 @@ namespace 人力资源管理
                 command.ExecuteNonQuery();
                 command.Parameters.AddWithValue("@name", 名称 ?? "");
                 command.CommandText = "select 计数值 from 系统_计数器 where 计数器名称=@name";
-                object i = command.ExecuteScalar();
-                if (i == null)
+                object obj = command.ExecuteScalar();
+                if (obj == null)
                 {
                     command.CommandText = "insert into 系统_计数器 (计数器名称,计数值) values (@name,0)";
                     command.ExecuteNonQuery();
@@ -498,7 +498,7 @@ namespace 人力资源管理
                 }
                 else
                 {
-                    code = (int)i;
+                    code = (int)obj;
                     code++;
                 }
 

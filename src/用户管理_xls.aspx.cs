@@ -58,14 +58,14 @@ namespace 人力资源管理
                 主表.关闭();
 
                 fileName = "用户管理_" + m.年 + "_" + m.月 + "_" + m.日 + ".xls";
-                String excelName = Request.ServerVariables["http_user_agent"].ToLower();
+                String userAgent = Request.ServerVariables["http_user_agent"].ToLower();
 
-                if (excelName.IndexOf("firefox") >= 0)
+                if (userAgent.IndexOf("firefox") >= 0)
                 {
                     Base64 Ba = new Base64();
                     fileName = "=?GB2312?B?" + Ba.ToBase64(fileName) + "?=";
                 }
-                else if (excelName.IndexOf("safari") >= 0 && excelName.IndexOf(" version/5") >= 0)
+                else if (userAgent.IndexOf("safari") >= 0 && userAgent.IndexOf(" version/5") >= 0)
                 {
                     return;
                 }

@@ -40,8 +40,8 @@ namespace 人力资源管理
                 string userAgent = (Request.ServerVariables["http_user_agent"] ?? "").ToLower();
                 if (userAgent.IndexOf("firefox") >= 0)//兼容不同浏览器在页面保持名字一致
                 {
-                    Base64 apand = new Base64();
-                    name = "=?GB2312?B?" + apand.ToBase64(name) + "?=";
+                    Base64 b64 = new Base64();
+                    name = "=?GB2312?B?" + b64.ToBase64(name) + "?=";
                     Response.AddHeader("content-type", "application/x-msdownload");
                 }
                 else if (userAgent.IndexOf("safari") >= 0 && userAgent.IndexOf(" version/") >= 0)

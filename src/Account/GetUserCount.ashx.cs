@@ -15,21 +15,21 @@ namespace 人力资源管理.Account
 
         public void ProcessRequest(HttpContext context)
         {
-            string a = context.Request.QueryString["username"];
-            a = HttpUtility.UrlDecode(a);
+            string username = context.Request.QueryString["username"];
+            username = HttpUtility.UrlDecode(username);
 
             //判断用户名称是否存在
             SqlConnection mycnn;
             SqlCommand mycmd = new SqlCommand();
-            string s;
-            s = "select count(*) from 系统_用户 where 用户名称=@用户名称";//检查用户名称是否存在
-            mycmd.Parameters.AddWithValue("@用户名称", (object)a ?? "");
+            string sql;
+            sql = "select count(*) from 系统_用户 where 用户名称=@用户名称";//检查用户名称是否存在
+            mycmd.Parameters.AddWithValue("@用户名称", username ?? "");
             mycnn = new SqlConnection(ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);
             try
             {
                 mycnn.Open();  //进行数据连接
                 mycmd.Connection = mycnn;
-                mycmd.CommandText = s;
+                mycmd.CommandText = sql;
                 object result = mycmd.ExecuteScalar();
                 mycnn.Close();
                 if (result == null || (int)result == 0)

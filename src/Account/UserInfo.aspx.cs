@@ -107,27 +107,27 @@ namespace 人力资源管理
                 SqlCommandBuilder DataCommandBuilder1 = new SqlCommandBuilder(DataAdapter1);
                 DataAdapter1.Fill(DataTable1);
 
-                DataRow newrow = DataTable1.Rows[0];
-                newrow["用户名称"] = TextBox1.Text;
-                newrow["姓名"] = TextBox2.Text;
+                DataRow row = DataTable1.Rows[0];
+                row["用户名称"] = TextBox1.Text;
+                row["姓名"] = TextBox2.Text;
 
                 if (RadioButton1.Checked )
                 {
-                    newrow["性别"] = "男";
+                    row["性别"] = "男";
                 }
                 else 
                 {
                     if (RadioButton2.Checked)
                     {
-                        newrow["性别"] = "女";
+                        row["性别"] = "女";
                     }
                 }
 
-                if (TextBox3.Text.ToString() != "")
+                if (TextBox3.Text != "")
                 {
                     try 
                     { 
-                        newrow["出生日期"] = TextBox3.Text.ToString(); 
+                        row["出生日期"] = TextBox3.Text; 
                     }
                     catch 
                     {
@@ -136,15 +136,15 @@ namespace 人力资源管理
                     }
                 }
 
-                newrow["工作单位"] = TextBox4.Text;
-                newrow["职务"] = TextBox5.Text;
-                newrow["电话"] = TextBox6.Text;
-                newrow["传真"] = TextBox7.Text;
-                newrow["电子邮件"] = TextBox8.Text;
+                row["工作单位"] = TextBox4.Text;
+                row["职务"] = TextBox5.Text;
+                row["电话"] = TextBox6.Text;
+                row["传真"] = TextBox7.Text;
+                row["电子邮件"] = TextBox8.Text;
 
                 DataAdapter1.Update(DataTable1);
                 connection.Close();
-                Session["username"] = newrow["用户名称"].ToString().Trim();
+                Session["username"] = row["用户名称"].ToString().Trim();
 
                 HiddenField1.Value = "用户信息修改成功 ！";
                 系统.系统日志(Session[ "username" ].ToString(), "用户信息修改");

@@ -272,59 +272,58 @@ namespace 人力资源管理
         {
             if (base.Request.Form.GetValues("_部门名称") != null)
             {
-                int num = 0;
-                for (num = 0; num < base.Request.Form.GetValues("_部门名称").Length; num++)
+                for (int i = 0; i < base.Request.Form.GetValues("_部门名称").Length; i++)
                 {
-                    if (this.主表.打开("select *  FROM 系统_部门 WHERE 部门名称='" + (base.Request.Form.GetValues("_部门名称")[num] ?? "").Replace("'", "''") + "'", 1) == 0)
+                    if (this.主表.打开("select *  FROM 系统_部门 WHERE 部门名称='" + (base.Request.Form.GetValues("_部门名称")[i] ?? "").Replace("'", "''") + "'", 1) == 0)
                     {
                         DataRow row = this.主表.NewRow();
                         this.主表.Rows.Add(row);
                     }
                     try
                     {
-                        this.主表.Rows[0]["部门名称"] = base.Request.Form.GetValues("_部门名称")[num].ToString();
+                        this.主表.Rows[0]["部门名称"] = base.Request.Form.GetValues("_部门名称")[i].ToString();
                     }
                     catch
                     {
                     }
                     try
                     {
-                        this.主表.Rows[0]["部门编码"] = base.Request.Form.GetValues("_部门编码")[num].ToString();
+                        this.主表.Rows[0]["部门编码"] = base.Request.Form.GetValues("_部门编码")[i].ToString();
                     }
                     catch
                     {
                     }
                     try
                     {
-                        this.主表.Rows[0]["负责人"] = base.Request.Form.GetValues("_负责人")[num].ToString();
+                        this.主表.Rows[0]["负责人"] = base.Request.Form.GetValues("_负责人")[i].ToString();
                     }
                     catch
                     {
                     }
                     try
                     {
-                        this.主表.Rows[0]["电话"] = base.Request.Form.GetValues("_电话")[num].ToString();
+                        this.主表.Rows[0]["电话"] = base.Request.Form.GetValues("_电话")[i].ToString();
                     }
                     catch
                     {
                     }
                     try
                     {
-                        this.主表.Rows[0]["通信地址"] = base.Request.Form.GetValues("_通信地址")[num].ToString();
+                        this.主表.Rows[0]["通信地址"] = base.Request.Form.GetValues("_通信地址")[i].ToString();
                     }
                     catch
                     {
                     }
                     try
                     {
-                        this.主表.Rows[0]["员工人数"] = Convert.ToDouble(base.Request.Form.GetValues("_员工人数")[num]);
+                        this.主表.Rows[0]["员工人数"] = Convert.ToDouble(base.Request.Form.GetValues("_员工人数")[i]);
                     }
                     catch
                     {
                     }
                     try
                     {
-                        this.主表.Rows[0]["备注"] = base.Request.Form.GetValues("_备注")[num].ToString();
+                        this.主表.Rows[0]["备注"] = base.Request.Form.GetValues("_备注")[i].ToString();
                     }
                     catch
                     {

@@ -321,13 +321,13 @@ namespace 人力资源管理
         /// <returns></returns>
         public int 打开(string sql)
         {
-            string sql1 =sql;
+            string sqlCount =sql;
 
             if (sql.ToLower().IndexOf(" order by ") >= 0)
             {
-                sql1 = sql.Substring(0, sql.ToLower().IndexOf(" order by "));
+                sqlCount = sql.Substring(0, sql.ToLower().IndexOf(" order by "));
             }
-            sql1 = "select count(*) " + sql1.Substring(sql.ToLower().IndexOf(" from "));
+            sqlCount = "select count(*) " + sqlCount.Substring(sql.ToLower().IndexOf(" from "));
             
             数据连接 = new SqlConnection(ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);
             数据适配器 = new SqlDataAdapter();
@@ -337,7 +337,7 @@ namespace 人力资源管理
             {
                 数据连接.Open();
                 sqlCmd.Connection = 数据连接;
-                sqlCmd.CommandText = sql1;
+                sqlCmd.CommandText = sqlCount;
                 Object aggregateResult = sqlCmd.ExecuteScalar();
                 if (aggregateResult != null)
                 {

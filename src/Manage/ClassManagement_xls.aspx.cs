@@ -46,8 +46,8 @@ namespace 人力资源管理
                 String UserAgent = Request.ServerVariables["http_user_agent"].ToLower();
                 if (UserAgent.IndexOf("firefox") >= 0)
                 {
-                    Base64 b6 = new Base64();
-                    fileName = "=?GB2312?B?" + b6.ToBase64(fileName) + "?=";
+                    Base64 bas = new Base64();
+                    fileName = "=?GB2312?B?" + bas.ToBase64(fileName) + "?=";
                 }
                 else if (UserAgent.IndexOf("safari") >= 0 && UserAgent.IndexOf(" version/5") >= 0)
                 {

@@ -61,12 +61,12 @@ namespace 人力资源管理
 
                 if (Request.Browser.IsMobileDevice == true)
                 {
-                    Button8.Visible = false;    //打印序时账
+                    Button8.Visible = false;    //导出 Excel
                 }
                 
                 //设置初始值(用于提示信息)
                 信息提示.Value = "";
-                //恢复工据文件列表
+                //恢复自动编码
                 if (Request.Cookies["USERMANAGEMENT_auto_code"] != null)
                 {
                     自动_编码.Value = Request.Cookies["USERMANAGEMENT_auto_code"].Value;
@@ -247,7 +247,7 @@ namespace 人力资源管理
             页码.Value = 主表.page.ToString();
         }        
 
-        protected void Button8_Click(object sender, EventArgs e) //打印序时账
+        protected void Button8_Click(object sender, EventArgs e) //导出 Excel
         {
             save();
             string SQLString = "SELECT * FROM 系统_用户 WHERE 部门名称='" + S_部门.Text.Replace("'", "''") + "' order by 用户编码";
@@ -280,7 +280,7 @@ namespace 人力资源管理
             }
         }        
         
-        //管理文件归档
+        //打开本部门的用户表
         protected int openDataTable()
         {
             string Sql = "SELECT * FROM 系统_用户 WHERE 部门名称='" + S_部门.Text.Replace("'", "''") + "' order by 用户编码";
@@ -299,7 +299,7 @@ namespace 人力资源管理
                     if (主表.打开(Sql, 1) == 0)  //读入1条记录，自动生成字段，但1条也没有
                     {
                         DataRow row = 主表.NewRow();
-                        row["部门名称"] = S_部门.Text.ToString();
+                        row["部门名称"] = S_部门.Text;
                         foreach (DataRow myRow in ((DataView)SqlDataSource1.Select(new DataSourceSelectArguments())).Table.Rows)
                         {
                             if (myRow["部门名称"].ToString().Trim() == S_部门.Text.Trim())
@@ -468,10 +468,10 @@ namespace 人力资源管理
                 myCmd.Transaction = cn.BeginTransaction();
                 myCmd.CommandText = "SET TRANSACTION ISOLATION LEVEL SERIALIZABLE";
                 myCmd.ExecuteNonQuery();
-                myCmd.Parameters.AddWithValue("@名称", (object)名称 ?? "");
+                myCmd.Parameters.AddWithValue("@名称", 名称 ?? "");
                 myCmd.CommandText = "select 计数值 from 系统_计数器 where 计数器名称=@名称";
-                Object a = myCmd.ExecuteScalar();
-                if (a == null)
+                Object obj = myCmd.ExecuteScalar();
+                if (obj == null)
                 {
                     myCmd.CommandText = "insert into 系统_计数器 (计数器名称,计数值) values (@名称,0)";
                     myCmd.ExecuteNonQuery();
@@ -479,7 +479,7 @@ namespace 人力资源管理
                 }
                 else
                 {
-                    自动编码 = (int)a + 1;
+                    自动编码 = (int)obj + 1;
                 }
                 myCmd.CommandText = "update 系统_计数器 set 计数值=" + 自动编码 + " where 计数器名称=@名称";
                 myCmd.ExecuteNonQuery();

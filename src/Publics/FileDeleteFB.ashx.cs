@@ -81,16 +81,16 @@ namespace 人力资源管理
                 FileInfo info = new FileInfo(path);
                 if (info.Exists)
                 {
-                    bool flag = true;
+                    bool refStat = true;
                     try
                     {
                         info.Delete();
                     }
                     catch
                     {
-                        flag = false;
+                        refStat = false;
                     }
-                    if (flag)
+                    if (refStat)
                     {
                         this.delName();
                     }

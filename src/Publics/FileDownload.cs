@@ -46,18 +46,18 @@ namespace 人力资源管理.Publics
                     数据连接.Open();
                     数据适配器.Fill(主表);
                     数据连接.Close();
-                    MemoryStream memImage = new MemoryStream((byte[])主表.Rows[0]["附件"]);//取得图像字节码并送到内存缓存中
-                    BinaryReader br = new BinaryReader(memImage);
-                    int size = (int)memImage.Length;
+                    MemoryStream ms = new MemoryStream((byte[])主表.Rows[0]["附件"]);//取得附件字节码并送到内存缓存中
+                    BinaryReader br = new BinaryReader(ms);
+                    int size = (int)ms.Length;
                     byte[] buffer = new byte[size];
                     buffer = br.ReadBytes(size);
                     context.Response.Charset = "UTF-8";
-                    string strFilter = 主表.Rows[0]["文件名称"].ToString().Trim();
+                    string fileName = 主表.Rows[0]["文件名称"].ToString().Trim();
                     string userAgent = (context.Request.ServerVariables["http_user_agent"] ?? "").ToLower();//获取浏览器类型
                     if (userAgent.IndexOf("firefox") >= 0)//兼容不同浏览器在页面保持名字一致
                     {
-                        口令加密.Base64 apand = new Base64();
-                        strFilter = "=?GB2312?B?" + apand.ToBase64(strFilter) + "?=";
+                        口令加密.Base64 b64 = new Base64();
+                        fileName = "=?GB2312?B?" + b64.ToBase64(fileName) + "?=";
                         context.Response.AddHeader("content-type", "application/x-msdownload");
                     }
                     else if (userAgent.IndexOf("safari") >= 0 && userAgent.IndexOf(" version/") >= 0)
@@ -66,11 +66,11 @@ namespace 人力资源管理.Publics
                     }
                     else
                     {
-                        strFilter = System.Web.HttpUtility.UrlEncode(strFilter, System.Text.Encoding.UTF8);
-                        strFilter = strFilter.Replace("+", " ");
+                        fileName = System.Web.HttpUtility.UrlEncode(fileName, System.Text.Encoding.UTF8);
+                        fileName = fileName.Replace("+", " ");
                         context.Response.AddHeader("content-type", "application/x-msdownload");
                     }
-                    context.Response.AddHeader("Content-Disposition", "attachment;filename=\"" + strFilter + "\"");
+                    context.Response.AddHeader("Content-Disposition", "attachment;filename=\"" + fileName + "\"");
                     context.Response.AddHeader("Content-Length", size.ToString());
                     context.Response.BinaryWrite(buffer);
                     context.Response.Flush();

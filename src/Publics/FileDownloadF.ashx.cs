@@ -44,14 +44,14 @@ namespace 人力资源管理.Publics
             try
             {
                 myCn.Open();
-                object tme;
+                object objResult;
 
                 //执行SQL语句，返回首行首列的值.
-                tme = myCmd.ExecuteScalar();
-                if (tme != null)
+                objResult = myCmd.ExecuteScalar();
+                if (objResult != null)
                 {
-                    //取结果，作联接目录使用
-                    filename = (String)tme;
+                    //取结果，作下载文件名使用
+                    filename = (String)objResult;
                     filename = filename.Trim();
                 }
             }

@@ -62,21 +62,21 @@ namespace 人力资源管理.Publics
                         BinaryReader br = new BinaryReader(ms);
                         int FileLength = (int)ms.Length;
                         byte[] FileContent = new byte[FileLength];
-                        FileContent = br.ReadBytes((int)FileLength);
+                        FileContent = br.ReadBytes(FileLength);
                         context.Response.Charset = "UTF-8";
 
                         String fileName = 主表.Rows[0][Fl].ToString().Trim();
 
-                        String excelName = (context.Request.ServerVariables["http_user_agent"] ?? "").ToLower();
+                        String userAgent = (context.Request.ServerVariables["http_user_agent"] ?? "").ToLower();
 
-                        if (excelName.IndexOf("firefox") >= 0)
+                        if (userAgent.IndexOf("firefox") >= 0)
                         {
                             Base64 Ba = new Base64();
                             fileName = "=?GB2312?B?" + Ba.ToBase64(fileName) + "?=";
 
                             context.Response.AddHeader("content-type", "application/x-msdownload");
                         }
-                        else if (excelName.IndexOf("safari") >= 0 && excelName.IndexOf(" version/") >= 0)
+                        else if (userAgent.IndexOf("safari") >= 0 && userAgent.IndexOf(" version/") >= 0)
                         {
                             context.Response.AddHeader("content-type", "application/octet-stream");
                         }

@@ -37,7 +37,7 @@ namespace 人力资源管理
             }
             else
             {
-                //解密数据库、表、键字段
+                //解密表、字段、键字段
 
                 //当前表
                 string 表 =  context.Request.QueryString["Table"].ToString();

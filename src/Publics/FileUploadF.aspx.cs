@@ -60,18 +60,18 @@ namespace 人力资源管理
                 {
                     Directory.CreateDirectory(strTextPath);
                 }
-                bool f = true;
+                bool fileSaved = true;
                 try
                 {
                     FileUpload1.SaveAs(strTextPath + "/" + KV);
                 }
                 catch
                 {
-                    f = false;
+                    fileSaved = false;
                     Response.Write("<script>window.returnValue = null;</script>");
                 }
 
-                if (f == true)
+                if (fileSaved == true)
                 {
                     System.Data.SqlClient.SqlCommandBuilder qb = new System.Data.SqlClient.SqlCommandBuilder();
                     string sql = "SELECT " + qb.QuoteIdentifier(Con) + "," + qb.QuoteIdentifier(Fl) + " FROM " + qb.QuoteIdentifier(Ta) + " WHERE " + qb.QuoteIdentifier(Con) + "=@keyValue";

@@ -62,8 +62,7 @@ namespace 人力资源管理
                     {
                         source.Rows[0][kfield] = FileUpload1.FileName;
                         System.IO.BinaryReader binaryReader = new System.IO.BinaryReader(FileUpload1.FileContent);
-                        byte[] img_download = binaryReader.ReadBytes((int)FileUpload1.FileContent.Length);
-                        source.Rows[0][kfield + "_"] = img_download;
+                        source.Rows[0][kfield + "_"] = binaryReader.ReadBytes((int)FileUpload1.FileContent.Length);
                         adapter.Update(source);
                     }
                 }

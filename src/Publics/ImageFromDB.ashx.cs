@@ -28,12 +28,12 @@ namespace 人力资源管理
                 table = 系统.解密(table.Replace("_", "+"));
                 string field = context.Request.QueryString["Field"];
                 field = 系统.解密(field.Replace("_", "+"));
-                string where = context.Request.QueryString["Key"];
-                where = 系统.解密(where.Replace("_", "+"));
-                string w = context.Session["keyValue"].ToString();
+                string key = context.Request.QueryString["Key"];
+                key = 系统.解密(key.Replace("_", "+"));
+                string keyValue = context.Session["keyValue"].ToString();
 
                 SqlCommandBuilder quote = new SqlCommandBuilder();
-                string sql = "select " + quote.QuoteIdentifier(field) + " from " + quote.QuoteIdentifier(table) + " where " + quote.QuoteIdentifier(where) + " = @keyValue";
+                string sql = "select " + quote.QuoteIdentifier(field) + " from " + quote.QuoteIdentifier(table) + " where " + quote.QuoteIdentifier(key) + " = @keyValue";
 
                 sqlConnect = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);
                 try
@@ -41,12 +41,12 @@ namespace 人力资源管理
                     sqlConnect.Open();
                     sqlCommand.Connection = sqlConnect;
                     sqlCommand.CommandText = sql;
-                    sqlCommand.Parameters.AddWithValue("@keyValue", w);
+                    sqlCommand.Parameters.AddWithValue("@keyValue", keyValue);
                     object img = sqlCommand.ExecuteScalar();
                     sqlConnect.Close();
                     MemoryStream ms = new MemoryStream((byte[])img);
                     BinaryReader br = new BinaryReader(ms);
-                    byte[] bimg = new byte[(Int64)ms.Length];
+                    byte[] bimg = new byte[ms.Length];
                     bimg = br.ReadBytes((Int32)ms.Length);
                     context.Response.Clear();
                     context.Response.ContentType = "image/jpeg";

@@ -37,8 +37,8 @@ namespace 人力资源管理.SOA
                     myStream = new MemoryStream((Byte[])myDataTable.Rows[0]["附件"]);
                     BinaryReader brStream = new BinaryReader(myStream);
                     int length = (int)myStream.Length;
-                    byte[] bySTR = new byte[length];
-                    bySTR = brStream.ReadBytes(length);
+                    byte[] buffer = new byte[length];
+                    buffer = brStream.ReadBytes(length);
                     context.Response.Clear();
                     context.Response.Charset = "UTF-8";
                     string fileName = myDataTable.Rows[0]["附件名称"].ToString().Trim();
@@ -62,7 +62,7 @@ namespace 人力资源管理.SOA
 
                     context.Response.AddHeader("Content-Disposition", "attachment;filename=\"" + @fileName + "\"");
                     context.Response.AddHeader("Content-Length", length.ToString());
-                    context.Response.BinaryWrite(bySTR);
+                    context.Response.BinaryWrite(buffer);
                     context.Response.Flush();
                     context.Response.End();
                 }

@@ -122,9 +122,9 @@ namespace 人力资源管理.SOA
         }
         protected void Button2_Click(object sender, EventArgs e)//彻底删除
         {
-            string 收发件人 = 删除清单.Value.ToString();//选中要删除的邮件的id
+            string cRow = 删除清单.Value.ToString();//选中要删除的邮件的id
 
-            string[] 收发件人s = 收发件人.Split(',');//逗号分隔1,2,3
+            string[] row = cRow.Split(',');//逗号分隔1,2,3
 
             SqlCommand myCmd = new SqlCommand();
             SqlConnection myCn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);
@@ -134,11 +134,11 @@ namespace 人力资源管理.SOA
                 myCn.Open();
                 myCmd.Connection = myCn;
 
-                for (int i = 0; i < 收发件人s.Length; i++)
+                for (int i = 0; i < row.Length; i++)
                 {
                     myCmd.CommandText = "delete from 系统_工作邮件 where " + "id=@id and (isnull(收件人,'') = @username or isnull(发件人,'') = @username and isnull(收件人,'') = '')";
                     myCmd.Parameters.Clear();
-                    myCmd.Parameters.AddWithValue("@id", 收发件人s[i]);
+                    myCmd.Parameters.AddWithValue("@id", row[i]);
                     myCmd.Parameters.AddWithValue("@username", m.用户名称);
                     myCmd.ExecuteNonQuery();
                 }
@@ -177,10 +177,10 @@ namespace 人力资源管理.SOA
 
         protected void Button8_Click(object sender, EventArgs e)//放入收件箱
         {
-            string 收发件人 = 删除清单.Value.ToString();//选中要删除的邮件的id
+            string cRow = 删除清单.Value.ToString();//选中要恢复的邮件的id
 
 
-            string[] 收发件人s = 收发件人.Split(',');
+            string[] row = cRow.Split(',');
 
             SqlCommand myCmd = new SqlCommand();
             SqlConnection myCn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["默认连接_3Q516YHW2"].ConnectionString);
@@ -190,11 +190,11 @@ namespace 人力资源管理.SOA
                 myCn.Open();
                 myCmd.Connection = myCn;
 
-                for (int i = 0; i < 收发件人s.Length; i++)
+                for (int i = 0; i < row.Length; i++)
                 {
                     myCmd.CommandText = "update 系统_工作邮件 set 删除标识 = 0 where " + "id=@id and (isnull(收件人,'') = @username or isnull(发件人,'') = @username and isnull(收件人,'') = '')";
                     myCmd.Parameters.Clear();
-                    myCmd.Parameters.AddWithValue("@id", 收发件人s[i]);
+                    myCmd.Parameters.AddWithValue("@id", row[i]);
                     myCmd.Parameters.AddWithValue("@username", m.用户名称);
                     myCmd.ExecuteNonQuery();
 

@@ -96,11 +96,10 @@ namespace 人力资源管理.SOA
 
 		public string brief(string text)
 		{
-			string cMailAddress = text;
 			string[] address;
 			char[]  charSeparators = new char[] { ',' };
 			string brief ;
-			address = cMailAddress.Split(charSeparators);
+			address = text.Split(charSeparators);
 			brief = "";
 			for (int i=0; i<address.Length; i++)
 			{

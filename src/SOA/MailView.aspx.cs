@@ -59,8 +59,7 @@ namespace 人力资源管理.SOA
                 int.TryParse(Request.QueryString["ID"], out mailId);
                 sql = "select * from 系统_工作邮件 where ID = " + mailId + " and (isnull(收件人,'') = @username or isnull(发件人,'') = @username and isnull(收件人,'') = '')";
 
-                int row = 0;
-                row = 主表.打开(sql, m.用户名称);
+                主表.打开(sql, m.用户名称);
                 if (主表.Rows.Count > 0)
                     HTML.Value = 主表.Rows[0]["正文"].ToString();
                 else 
