@@ -20,4 +20,12 @@ void Application_PreRequestHandlerExecute(object sender, EventArgs e)
         加入.Invoke(Request.Files, new object[] { System.Text.Encoding.UTF8.GetString(latin1.GetBytes(k)), Request.Files[k] });
   }
 }
+
+// Mono 下，登录页在 try/catch/finally 中调用的 Response.Redirect 会在线程上留下未复位的中止请求，
+// 之后同一线程上的请求会在任意位置被中止（HTTP 500 "Unable to reset abort"）：请求结束时复位它
+void Application_EndRequest(object sender, EventArgs e)
+{
+  if ((System.Threading.Thread.CurrentThread.ThreadState & System.Threading.ThreadState.AbortRequested) != 0)
+    System.Threading.Thread.ResetAbort();
+}
 </script>
